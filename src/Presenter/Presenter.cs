@@ -11,7 +11,6 @@ using System.Net;
 using System.Threading;
 using TorvaZa.SolviTo.FTACommon;
 using TorvaZa.SolviTo.FTAManager.View;
-using TorvaZa.SolviTo.FTAManager.ViewStates;
 using TorvaZa.SolviTo.FTACore;
 using Control = System.Windows.Forms.Control;
 using IWin32Window = System.Windows.Forms.IWin32Window;

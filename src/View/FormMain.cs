@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using TorvaZa.SolviTo.FTAManager.Presenter;
-using TorvaZa.WinForms.Common;
 
 namespace TorvaZa.SolviTo.FTAManager.View
 {

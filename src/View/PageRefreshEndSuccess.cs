@@ -5,9 +5,7 @@ using System.Linq;
 using System.Security;
 using System.Windows.Forms;
 using TorvaZa.SolviTo.FTACore;
-using TorvaZa.SolviTo.FTAManager.Control;
 using TorvaZa.SolviTo.FTAManager.Properties;
-using TorvaZa.WinFormsUtilities;
 using TorvaZa.SolviTo.FTAManager.Presenter;
 
 namespace TorvaZa.SolviTo.FTAManager.View
@@ -242,7 +240,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 			DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
 			this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
 			this.labelPrompt = new System.Windows.Forms.Label();
-			this.gridRehost = new TorvaZa.SolviTo.FTAManager.Control.CustomDataGrid();
+			this.gridRehost = new TorvaZa.SolviTo.FTAManager.View.CustomDataGrid();
 			this.colProductName = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.colSerialNumber = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.colBinding = new System.Windows.Forms.DataGridViewTextBoxColumn();

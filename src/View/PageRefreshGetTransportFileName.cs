@@ -5,10 +5,8 @@ using System.Security;
 using System.Resources;
 using System.Windows.Forms;
 using TorvaZa.SolviTo.FTACore;
-using TorvaZa.SolviTo.FTAManager.Control;
 using TorvaZa.SolviTo.FTAManager.Presenter;
 using TorvaZa.SolviTo.FTAManager.Properties;
-using TorvaZa.WinFormsUtilities;
 
 namespace TorvaZa.SolviTo.FTAManager.View
 {

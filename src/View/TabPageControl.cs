@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Security.Permissions;
 using TorvaZa.SolviTo.FTAManager.Presenter;
-using TorvaZa.WinForms.Common;
 
 namespace TorvaZa.SolviTo.FTAManager.View
 {

@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+using TorvaZa.SolviTo.FTACore;
+using TorvaZa.SolviTo.FTAManager.Presenter;
+
+namespace TorvaZa.SolviTo.FTAManager.View
+{
+    // PLACEHOLDER
+    public class DialogAbout : Form
+    {
+        public DialogAbout(IUserActionHandler actionHandler) { }
+        
+    }
+}
