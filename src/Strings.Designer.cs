@@ -437,6 +437,12 @@ namespace TorvaZa.SolviTo.FTAManager {
             }
         }
         
+        internal static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+        
         internal static string Canceling {
             get {
                 return ResourceManager.GetString("Canceling", resourceCulture);
