@@ -1688,10 +1688,11 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
 
         public void StartIncomingLicenseFileSearch()
         {
+            view.ProgressFormIndeterminateCreate(Strings.ImportLicenseScanningCaption, Strings.ImportLicenseScanningText);
+
             Action callback = new Action(GetDefaultSourceFolderBackgroundTask);
             IAsyncResult callbackResult = callback.BeginInvoke(null, null);
 
-            view.ProgressFormIndeterminateCreate(Strings.ImportLicenseScanningCaption, Strings.ImportLicenseScanningText);
             view.ProgressFormShowModal();
 
             callback.EndInvoke(callbackResult);
@@ -2324,11 +2325,10 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
                         var cmFeature = feature as FeatureInfoCm;
                         var source = cmFeature.Source as BindingCmBase;
                         // CodeMeter features can be borrowed only into a customer container, or
-                        // into a product container at version 4.10 or later as this test allows.
-                        // The minor check means a 5.0 box fails the test.
+                        // into a product container at version 4.10 or later.
                         if ((cmFeature.Source.AsCodeMeter.BindingType == BindingTypeCode.CustomerContainer) ||
                             ((source != null) && (source.BindingType == BindingTypeCode.ProductContainer) &&
-                             ((source.BoxInfo.MajorVersion >= 4) && (source.BoxInfo.MinorVersion >= 10))))
+                             ((source.BoxInfo.MajorVersion > 4) || ((source.BoxInfo.MajorVersion == 4) && (source.BoxInfo.MinorVersion >= 10)))))
                         {
                             featureListOnBorrowPage.UpdateWithPredicate(feature, feature.EqualForBorrow);
                         }

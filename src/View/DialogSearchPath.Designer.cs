@@ -235,7 +235,6 @@ namespace TorvaZa.SolviTo.FTAManager.View
             this.ShowInTaskbar = false;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.DialogSearchPath_FormClosing);
             this.Load += new System.EventHandler(this.DialogSearchPath_Load);
-            this.Click += new System.EventHandler(this.buttonSave_Click);
             this.tableLayoutPanelOuter.ResumeLayout(false);
             this.tableLayoutPanelOuter.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewPaths)).EndInit();
