@@ -1,0 +1,142 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using TorvaZa.SolviTo.FTAManager.Presenter;
+using TorvaZa.SolviTo.FTAManager.View;
+using Xunit;
+
+namespace FTAManager.Tests
+{
+    /// <summary>
+    /// The program as Main joins it (model, presenter, main window, view facade), running on a UI
+    /// thread of its own, over a scratch data folder. Tests drive it through Run and answer its
+    /// dialogs through WaitForForm.
+    /// </summary>
+    public sealed class ProgramHarness : IDisposable
+    {
+        private readonly Thread thread;
+        private readonly ManualResetEvent ready = new ManualResetEvent(false);
+
+        public ProgramHarness()
+        {
+            Scratch = new Scratch();
+            thread = new Thread(UiThread);
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(ready.WaitOne(60000), "The main window did not open.");
+            WaitUntil(() => Run(() => Form.Controls.Find("PageFindActivations", true).Single().Enabled), "start");
+        }
+
+        public Scratch Scratch { get; private set; }
+        internal Presenter Presenter { get; private set; }
+        public FormMain Form { get; private set; }
+
+        private void UiThread()
+        {
+            Application.EnableVisualStyles();
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            Presenter = new Presenter();
+            Presenter.SetModel(Scratch.Model);
+            Form = new FormMain(Presenter, PageID.Home);
+            Presenter.SetView(new ViewFacade(Form, Presenter));
+            Presenter.dongleChangeThread.IsBackground = true;
+            Presenter.dongleChangeThread.Start();
+            Form.Shown += delegate { ready.Set(); };
+            Application.Run(Form);
+        }
+
+        /// <summary>Runs on the UI thread and waits for the result.</summary>
+        public T Run<T>(Func<T> action)
+        {
+            return (T)Form.Invoke(action);
+        }
+
+        public void Run(Action action)
+        {
+            Form.Invoke(action);
+        }
+
+        /// <summary>Starts on the UI thread without waiting (for calls that show modal dialogs).</summary>
+        public IAsyncResult Begin(Action action)
+        {
+            return Form.BeginInvoke(action);
+        }
+
+        public void End(IAsyncResult result)
+        {
+            Assert.True(result.AsyncWaitHandle.WaitOne(60000), "The call did not end.");
+            Form.EndInvoke(result);
+        }
+
+        /// <summary>The one control of a type (and name) in the main window.</summary>
+        public T Page<T>(string name = null) where T : Control
+        {
+            return Run(() => Form.Controls.Find(name ?? typeof(T).Name, true).OfType<T>().Single());
+        }
+
+        /// <summary>Navigates as a page or link does, and waits for pending work on the UI thread.</summary>
+        public void Navigate(PageID pageID)
+        {
+            Run(() => Presenter.OnNavigationRequest(pageID));
+        }
+
+        /// <summary>Waits for an open form other than the main window that satisfies match.</summary>
+        public Form WaitForForm(Func<Form, bool> match)
+        {
+            Form found = null;
+            WaitUntil(() => (found = Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != Form && f.Visible && match(f)))) != null, "a dialog");
+            return found;
+        }
+
+        /// <summary>Clicks the button with the given text (or name) on a form.</summary>
+        public void Click(Form form, string textOrName)
+        {
+            Run(() => form.Controls.Find(textOrName, true).OfType<Button>().Concat(AllButtons(form).Where(b => b.Text == textOrName)).First().PerformClick());
+        }
+
+        /// <summary>The text of every label and text box on a form.</summary>
+        public string Texts(Control control)
+        {
+            return Run(() => String.Join("\n", All(control).Where(c => c is Label || c is TextBoxBase).Select(c => c.Text)));
+        }
+
+        public void WaitUntil(Func<bool> condition, string what)
+        {
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "Timed out waiting for " + what + ".");
+                Thread.Sleep(50);
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Button> AllButtons(Control control)
+        {
+            return All(control).OfType<Button>();
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in All(child))
+                    yield return grandChild;
+            }
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                Run(() => Form.Close());
+            }
+            catch (Exception)
+            {
+            }
+            Scratch.Dispose();
+        }
+    }
+}
