@@ -269,13 +269,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 this.gridSelect.Rows.Clear();
             }
 
-            // A failed refresh ends on the failure page, which shows why.
-            if ( result.Code == RefreshResultCode.FailButContinue )
-                this.stepper.SetFutureSteps( new PageRefreshEndInternetFail( this.stepper, this.actionHandler, result.ErrorMessage ) );
-            else
-                this.stepper.SetFutureSteps( new PageRefreshEndSuccess( this.stepper, this.actionHandler, DataTransportContext.NotInitialized ) );
-
-            return true;
+            return result.Code != RefreshResultCode.FailButContinue;
         }
         #endregion
 
