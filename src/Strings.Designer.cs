@@ -1067,6 +1067,12 @@ namespace TorvaZa.SolviTo.FTAManager {
             }
         }
         
+        internal static string LegalNotices {
+            get {
+                return ResourceManager.GetString("LegalNotices", resourceCulture);
+            }
+        }
+        
         internal static string Local {
             get {
                 return ResourceManager.GetString("Local", resourceCulture);
@@ -1793,6 +1799,12 @@ namespace TorvaZa.SolviTo.FTAManager {
             }
         }
         
+        internal static string OK {
+            get {
+                return ResourceManager.GetString("OK", resourceCulture);
+            }
+        }
+        
         internal static string OperationCompletedWithErrors {
             get {
                 return ResourceManager.GetString("OperationCompletedWithErrors", resourceCulture);
@@ -2282,6 +2294,12 @@ namespace TorvaZa.SolviTo.FTAManager {
         internal static string RequestedTooManyActivations {
             get {
                 return ResourceManager.GetString("RequestedTooManyActivations", resourceCulture);
+            }
+        }
+        
+        internal static string RestartWarningText {
+            get {
+                return ResourceManager.GetString("RestartWarningText", resourceCulture);
             }
         }
         

@@ -178,8 +178,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             this.linkLabelLegalNotices.Name = "linkLabelLegalNotices";
             this.linkLabelLegalNotices.TabIndex = 1;
             this.linkLabelLegalNotices.TabStop = true;
-            // No Strings entry exists for this text yet.
-            this.linkLabelLegalNotices.Text = "Legal notices";
+            this.linkLabelLegalNotices.Text = Strings.LegalNotices;
             this.linkLabelLegalNotices.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabelLegalNotices_LinkClicked);
             //
             // buttonOK
@@ -191,8 +190,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             this.buttonOK.MinimumSize = new System.Drawing.Size(75, 23);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.TabIndex = 0;
-            // No Strings entry exists for this text yet.
-            this.buttonOK.Text = "OK";
+            this.buttonOK.Text = Strings.OK;
             this.buttonOK.UseVisualStyleBackColor = true;
             //
             // DialogAbout

@@ -173,8 +173,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             this.buttonOK.MinimumSize = new System.Drawing.Size(75, 23);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.TabIndex = 0;
-            // No Strings entry exists for this text yet.
-            this.buttonOK.Text = "OK";
+            this.buttonOK.Text = Strings.OK;
             this.buttonOK.UseVisualStyleBackColor = true;
             //
             // buttonCancel
@@ -184,8 +183,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             this.buttonCancel.MinimumSize = new System.Drawing.Size(75, 23);
             this.buttonCancel.Name = "buttonCancel";
             this.buttonCancel.TabIndex = 1;
-            // No Strings entry exists for this text yet.
-            this.buttonCancel.Text = "Cancel";
+            this.buttonCancel.Text = Strings.Cancel;
             this.buttonCancel.UseVisualStyleBackColor = true;
             //
             // DialogConfirmRehost

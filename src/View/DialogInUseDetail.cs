@@ -156,8 +156,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             this.buttonOK.MinimumSize = new System.Drawing.Size(75, 23);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.TabIndex = 0;
-            // No Strings entry exists for this text yet.
-            this.buttonOK.Text = "OK";
+            this.buttonOK.Text = Strings.OK;
             this.buttonOK.UseVisualStyleBackColor = true;
             //
             // DialogInUseDetail

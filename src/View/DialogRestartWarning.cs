@@ -81,8 +81,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             this.labelMessage.Margin = new System.Windows.Forms.Padding(3, 3, 3, 12);
             this.labelMessage.MaximumSize = new System.Drawing.Size(380, 0);
             this.labelMessage.Name = "labelMessage";
-            // No Strings entry exists for this text yet.
-            this.labelMessage.Text = "Saving the changed search path restarts the licence server. Activations in use from it may be interrupted.";
+            this.labelMessage.Text = Strings.RestartWarningText;
             //
             // flowLayoutPanelButtons
             //
@@ -104,8 +103,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             this.buttonOK.MinimumSize = new System.Drawing.Size(75, 23);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.TabIndex = 0;
-            // No Strings entry exists for this text yet.
-            this.buttonOK.Text = "OK";
+            this.buttonOK.Text = Strings.OK;
             this.buttonOK.UseVisualStyleBackColor = true;
             //
             // buttonCancel
@@ -115,8 +113,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             this.buttonCancel.MinimumSize = new System.Drawing.Size(75, 23);
             this.buttonCancel.Name = "buttonCancel";
             this.buttonCancel.TabIndex = 1;
-            // No Strings entry exists for this text yet.
-            this.buttonCancel.Text = "Cancel";
+            this.buttonCancel.Text = Strings.Cancel;
             this.buttonCancel.UseVisualStyleBackColor = true;
             //
             // DialogRestartWarning
