@@ -1,0 +1,29 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using TorvaZa.SolviTo.FTAManager.View;
+using Xunit;
+
+namespace FTAManager.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void TheMainWindowOpensWithItsTabsAndListsTheActivationFiles()
+        {
+            using (ProgramHarness program = new ProgramHarness())
+            {
+                TabControl tabs = program.Run(() => program.Form.Controls.Find("tabControl", true).OfType<TabControl>().Single());
+                Assert.Equal(new[] { "Home", "Manage activations", "Advanced" }, program.Run(() => tabs.TabPages.Cast<TabPage>().Select(t => t.Text).ToArray()));
+
+                program.Scratch.Write(program.Scratch.Activations, "cad.lic", Scratch.Feature("cad", Scratch.ThisHost, "SN100"));
+                program.Navigate(TorvaZa.SolviTo.FTAManager.Presenter.PageID.FindAvailableActivations);
+                DataGridView grid = program.Run(() => program.Page<PageFindActivations>().DataGridActivations);
+                program.Run(() => program.Presenter.OnFeatureRefreshRequested());
+                program.WaitUntil(() => program.Run(() => grid.Rows.Count) == 1, "the activation row");
+                Assert.Equal("SN100", program.Run(() => grid.Rows[0].Cells["colActSerialNumber"].Value));
+                Assert.Equal(1, program.Run(() => tabs.SelectedIndex));
+            }
+        }
+    }
+}
