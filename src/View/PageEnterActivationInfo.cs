@@ -291,6 +291,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
     private void dataGridActivationInfo_CellEndEdit(object sender, DataGridViewCellEventArgs e)
     {
       UpdateSerialNumberAndProductKey(dataGridActivationInfo.Rows[e.RowIndex]);
+      // The row is validated with the finished value too: the dirty-state handler sees only the
+      // value before the last change, and Mono never raises it.
+      ValidateRow(dataGridActivationInfo.Rows[e.RowIndex]);
     }
 
     private void UpdateSerialNumberAndProductKey(DataGridViewRow row)

@@ -82,6 +82,37 @@ namespace FTAManager.Tests
             Run(() => Presenter.OnNavigationRequest(pageID));
         }
 
+        /// <summary>A grid of a page, by name.</summary>
+        public DataGridView Grid(Control page, string name)
+        {
+            return Run(() => page.Controls.Find(name, true).OfType<DataGridView>().Single());
+        }
+
+        /// <summary>Types text into a grid cell as a user does: edit, type, leave.</summary>
+        public void Type(DataGridView grid, int row, string column, string text)
+        {
+            Run(() =>
+            {
+                grid.CurrentCell = grid.Rows[row].Cells[column];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = text;
+                grid.EndEdit();
+            });
+        }
+
+        /// <summary>
+        /// Clicks Next of the wizard holding the page, and hands the dialog that this opens to
+        /// answer; returns what answer returns once Next is done.
+        /// </summary>
+        public T Next<T>(Control page, Func<T> answer)
+        {
+            Button next = Run(() => page.Parent.Parent.Parent.Controls.Find("buttonNext", true).OfType<Button>().Single());
+            IAsyncResult click = Begin(() => next.PerformClick());
+            T result = answer();
+            End(click);
+            return result;
+        }
+
         /// <summary>Waits for an open form other than the main window that satisfies match.</summary>
         public Form WaitForForm(Func<Form, bool> match)
         {
@@ -90,8 +121,21 @@ namespace FTAManager.Tests
             return found;
         }
 
+        /// <summary>
+        /// Waits for a dialog that match picks to show text, clicks one of its buttons, and returns
+        /// the texts it showed.
+        /// </summary>
+        public string Answer(Func<Form, bool> match, string text, string button)
+        {
+            Form dialog = WaitForForm(match);
+            WaitUntil(() => Texts(dialog).Contains(text), "\"" + text + "\"");
+            string shown = Texts(dialog);
+            Click(dialog, button);
+            return shown;
+        }
+
         /// <summary>Clicks the button with the given text (or name) on a form.</summary>
-        public void Click(Form form, string textOrName)
+        public void Click(Control form, string textOrName)
         {
             Run(() => form.Controls.Find(textOrName, true).OfType<Button>().Concat(AllButtons(form).Where(b => b.Text == textOrName)).First().PerformClick());
         }
