@@ -15,36 +15,83 @@ namespace FTAManager.Tests
     /// </summary>
     public sealed class ProgramHarness : IDisposable
     {
-        private readonly Thread thread;
         private readonly ManualResetEvent ready = new ManualResetEvent(false);
+        private int refreshes;
 
         public ProgramHarness()
         {
             Scratch = new Scratch();
-            thread = new Thread(UiThread);
-            thread.IsBackground = true;
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
+            Marshal.Invoke(new Action(Start));
             Assert.True(ready.WaitOne(60000), "The main window did not open.");
-            WaitUntil(() => Run(() => Form.Controls.Find("PageFindActivations", true).Single().Enabled), "start");
+            WaitUntil(() => refreshes > 0, "the first listing of the activations");
         }
 
+        /// <summary>
+        /// The one UI thread of the test run. Mono posts every Windows Forms synchronization
+        /// context to the thread that made the first one, so all windows live on this thread.
+        /// </summary>
+        private static Control Marshal
+        {
+            get
+            {
+                lock (typeof(ProgramHarness))
+                {
+                    if (marshal == null)
+                    {
+                        ManualResetEvent created = new ManualResetEvent(false);
+                        Thread thread = new Thread(() =>
+                        {
+                            Application.EnableVisualStyles();
+                            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                            marshal = new Control();
+                            marshal.CreateControl();
+                            created.Set();
+                            Application.Run();
+                        });
+                        thread.IsBackground = true;
+                        thread.SetApartmentState(ApartmentState.STA);
+                        thread.Start();
+                        created.WaitOne();
+                    }
+                    return marshal;
+                }
+            }
+        }
+
+        private static Control marshal;
+
         public Scratch Scratch { get; private set; }
+
+        /// <summary>Exceptions the window's event handlers let through.</summary>
+        public System.Collections.Concurrent.ConcurrentBag<Exception> Errors { get; } = new System.Collections.Concurrent.ConcurrentBag<Exception>();
         internal Presenter Presenter { get; private set; }
         public FormMain Form { get; private set; }
 
-        private void UiThread()
+        private void Start()
         {
-            Application.EnableVisualStyles();
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            Application.ThreadException += (sender, e) => Errors.Add(e.Exception);
             Presenter = new Presenter();
             Presenter.SetModel(Scratch.Model);
             Form = new FormMain(Presenter, PageID.Home);
             Presenter.SetView(new ViewFacade(Form, Presenter));
             Presenter.dongleChangeThread.IsBackground = true;
             Presenter.dongleChangeThread.Start();
+            NotificationCenter.AddObserver(OnFeatureListRefreshEnd, "FeatureListRefreshEnd");
             Form.Shown += delegate { ready.Set(); };
-            Application.Run(Form);
+            Form.Show();
+        }
+
+        private void OnFeatureListRefreshEnd(object sender, NotificationEventArgs e)
+        {
+            Interlocked.Increment(ref refreshes);
+        }
+
+        /// <summary>Lists the activations again, as the Refresh button does, and waits for the list.</summary>
+        public void RefreshFeatures()
+        {
+            int before = refreshes;
+            Run(() => Presenter.OnFeatureRefreshRequested());
+            WaitUntil(() => refreshes > before, "the activations to be listed");
         }
 
         /// <summary>Runs on the UI thread and waits for the result.</summary>
@@ -151,7 +198,7 @@ namespace FTAManager.Tests
             DateTime end = DateTime.Now.AddSeconds(60);
             while (!condition())
             {
-                Assert.True(DateTime.Now < end, "Timed out waiting for " + what + ".");
+                Assert.True(DateTime.Now < end, "Timed out waiting for " + what + "." + String.Join("\n", Errors));
                 Thread.Sleep(50);
             }
         }
@@ -173,13 +220,18 @@ namespace FTAManager.Tests
 
         public void Dispose()
         {
-            try
+            // The notification center outlives the window: its pages stop observing, so that the
+            // next test's window is the only one told.
+            Run(() =>
             {
-                Run(() => Form.Close());
-            }
-            catch (Exception)
-            {
-            }
+                foreach (Control control in All(Form))
+                    NotificationCenter.RemoveObserver(control);
+                NotificationCenter.RemoveObserver(Form);
+                NotificationCenter.RemoveObserver(Presenter);
+                NotificationCenter.RemoveObserver(this);
+                Form.Close();
+                Form.Dispose();
+            });
             Scratch.Dispose();
         }
     }

@@ -19,8 +19,8 @@ namespace FTAManager.Tests
                 program.Scratch.Write(program.Scratch.Activations, "cad.lic", Scratch.Feature("cad", Scratch.ThisHost, "SN100"));
                 program.Navigate(TorvaZa.SolviTo.FTAManager.Presenter.PageID.FindAvailableActivations);
                 DataGridView grid = program.Run(() => program.Page<PageFindActivations>().DataGridActivations);
-                program.Run(() => program.Presenter.OnFeatureRefreshRequested());
-                program.WaitUntil(() => program.Run(() => grid.Rows.Count) == 1, "the activation row");
+                program.RefreshFeatures();
+                Assert.Equal(1, program.Run(() => grid.Rows.Count));
                 Assert.Equal("SN100", program.Run(() => grid.Rows[0].Cells["colActSerialNumber"].Value));
                 Assert.Equal(1, program.Run(() => tabs.SelectedIndex));
             }
