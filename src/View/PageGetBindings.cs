@@ -240,7 +240,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
             }
             finally
             {
-                dataGridBindings.RefreshEdit();
+                // Only a cell with an editing control can be refreshed: Mono throws for a check box.
+                if (dataGridBindings.EditingControl != null)
+                    dataGridBindings.RefreshEdit();
                 dataGridBindings.ResumeLayout(true);
                 // firstTime is cleared in finally, so even a failed first fill stops later
                 // refreshes from re-applying the CodeMeter defaults.

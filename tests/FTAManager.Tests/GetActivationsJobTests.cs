@@ -27,7 +27,53 @@ namespace FTAManager.Tests
                 string shown = program.Next(page, () => program.Answer(f => f is ProgressFormBase, "refused", "Close"));
                 Assert.Contains("ABCDE12345", shown);
 
-                Assert.Equal(PageID.GetNewActivationStep2, program.Run(() => program.Form.Controls.Find("tabPageControl", true).OfType<PageBase>().Single().GetLeafPage.GetPageID));
+                Assert.Equal(PageID.GetNewActivationStep2, program.Leaf);
+            }
+        }
+
+        [Fact]
+        public void NearInternetTheDataFileCarriesTheBindingsAndTheDownloadedFilesAreMovedIn()
+        {
+            using (ProgramHarness program = new ProgramHarness(null))
+            {
+                program.Scratch.Containers("<Container serial=\"3-1000001\" type=\"CodeMeterDongle\" description=\"CmStick\" />");
+                string dataFolder = Path.Combine(program.Scratch.Folder, "stick");
+                Directory.CreateDirectory(dataFolder);
+
+                // Initiate: the data file gets the bindings ticked, here the dongle.
+                program.Navigate(PageID.GetNewActivations);
+                PageChooseInternetNearPhase choose = program.Page<PageChooseInternetNearPhase>();
+                program.Check(choose, "radioButtonPhaseInitiate");
+                program.Next(choose);
+                PageGetDataFile getDataFile = program.Page<PageGetDataFile>();
+                program.SetText(getDataFile, "textBoxFileLocation", dataFolder);
+                program.SetText(getDataFile, "textBoxFileName", "request");
+                program.Next(getDataFile);
+                Assert.Equal(PageID.GetNewActivationStepGetBindings, program.Leaf);
+                PageGetBindings getBindings = program.Page<PageGetBindings>();
+                program.Run(() => program.Grid(getBindings, "dataGridBindings").Rows.Cast<DataGridViewRow>()
+                                         .Single(r => (string)r.Cells["colBinding"].Value == "3-1000001").Cells["colSelected"].Value = true);
+                program.Next(getBindings);
+                Assert.Equal(PageID.GetNewActivationStepCreateDataFile, program.Leaf);
+
+                string written = File.ReadAllText(Path.Combine(dataFolder, "request.xml"));
+                Assert.Contains("hostId=\"3-1000001\"", written);
+                Assert.Contains("transferRequest=", written);
+
+                // Complete: the activations downloaded for this computer are moved into its folder.
+                string downloads = Path.Combine(program.Scratch.Folder, "downloads");
+                program.Scratch.Write(downloads, "new.lic", Scratch.Feature("cad", Scratch.ThisHost, "SN7"));
+                program.Navigate(PageID.GetNewActivations);
+                program.Check(choose, "radioButtonPhaseComplete");
+                program.Next(choose);
+                PageGetDownloadedFilesLocation location = program.Page<PageGetDownloadedFilesLocation>();
+                program.SetText(location, "textBoxFileLocation", downloads);
+                program.Next(location);
+
+                Assert.Equal(PageID.GetNewActivationCopyFilesConfirmation, program.Leaf);
+                Assert.True(File.Exists(Path.Combine(program.Scratch.Activations, "new.lic")));
+                Assert.False(File.Exists(Path.Combine(downloads, "new.lic")));
+                Assert.Equal(1, program.Run(() => program.Grid(program.Page<PageCopyFilesConfirmation>(), "dataGridFiles").Rows.Count));
             }
         }
     }

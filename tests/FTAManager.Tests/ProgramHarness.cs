@@ -18,9 +18,10 @@ namespace FTAManager.Tests
         private readonly ManualResetEvent ready = new ManualResetEvent(false);
         private int refreshes;
 
-        public ProgramHarness()
+        /// <param name="activationServiceAddress">The configured web service; null for none (offline pages)</param>
+        public ProgramHarness(string activationServiceAddress = "http://localhost:1/activation")
         {
-            Scratch = new Scratch();
+            Scratch = new Scratch(activationServiceAddress);
             Marshal.Invoke(new Action(Start));
             Assert.True(ready.WaitOne(60000), "The main window did not open.");
             WaitUntil(() => refreshes > 0, "the first listing of the activations");
@@ -158,6 +159,37 @@ namespace FTAManager.Tests
             T result = answer();
             End(click);
             return result;
+        }
+
+        /// <summary>Clicks Next of the wizard holding the page and waits for it.</summary>
+        public void Next(Control page)
+        {
+            Next<object>(page, () => null);
+        }
+
+        /// <summary>The page the window shows.</summary>
+        public PageID Leaf
+        {
+            get { return Run(() => Form.Controls.Find("tabPageControl", true).OfType<PageBase>().Single().GetLeafPage.GetPageID); }
+        }
+
+        /// <summary>Sets a control's text, as typing does.</summary>
+        public void SetText(Control page, string name, string text)
+        {
+            Run(() => page.Controls.Find(name, true).Single().Text = text);
+        }
+
+        /// <summary>Checks a radio button or check box, as a click does.</summary>
+        public void Check(Control page, string name, bool value = true)
+        {
+            Run(() =>
+            {
+                Control control = page.Controls.Find(name, true).Single();
+                if (control is RadioButton)
+                    ((RadioButton)control).Checked = value;
+                else
+                    ((CheckBox)control).Checked = value;
+            });
         }
 
         /// <summary>Waits for an open form other than the main window that satisfies match.</summary>
