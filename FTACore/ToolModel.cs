@@ -284,10 +284,12 @@ namespace TorvaZa.SolviTo.FTACore
                     }
                     else
                     {
+                        // The licence can be borrowed into the other containers, the first by default.
                         BindingCollection destinations = new BindingCollection();
                         foreach (BindingInfo binding in bindings.CmByBindingEnumerator.Where(b => !b.IsDuplicateOf(source)))
                             destinations.Add(binding);
                         feature.TransferDestinations = destinations;
+                        feature.SelectedDestination = destinations.CodeMeterEnumerator.FirstOrDefault();
                     }
                     features.Add(feature);
                 }

@@ -192,6 +192,40 @@ namespace FTAManager.Tests
             });
         }
 
+        /// <summary>Ticks (or sets) a cell of the rows that match.</summary>
+        public void SetCells(DataGridView grid, string column, object value, Func<DataGridViewRow, bool> match = null)
+        {
+            Run(() =>
+            {
+                foreach (DataGridViewRow row in grid.Rows.Cast<DataGridViewRow>().Where(r => match == null || match(r)).ToList())
+                    row.Cells[column].Value = value;
+            });
+        }
+
+        /// <summary>The values of a grid column, row by row.</summary>
+        public string[] Column(DataGridView grid, string column)
+        {
+            return Run(() => grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[column].Value)).ToArray());
+        }
+
+        /// <summary>Clicks a cell's content, as the mouse does on a link cell.</summary>
+        public IAsyncResult ClickCell(DataGridView grid, int row, string column)
+        {
+            return Begin(() => typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                                                   .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns[column].Index, row) }));
+        }
+
+        /// <summary>The errors an error provider of a page shows.</summary>
+        public string ErrorsShown(Control page)
+        {
+            return Run(() =>
+            {
+                ErrorProvider provider = (ErrorProvider)page.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                                                                 .Single(f => f.FieldType == typeof(ErrorProvider)).GetValue(page);
+                return String.Join("\n", All(page).Select(c => provider.GetError(c)).Where(e => !String.IsNullOrEmpty(e)));
+            });
+        }
+
         /// <summary>Waits for an open form other than the main window that satisfies match.</summary>
         public Form WaitForForm(Func<Form, bool> match)
         {
