@@ -136,6 +136,29 @@ namespace TorvaZa.SolviTo.FTAManager.View
         }
 
         /// <summary>
+        /// Mono inserts a cell assigned to <c>row.Cells[column]</c> instead of replacing the cell
+        /// there. The displaced cell is dropped, so that each column keeps one cell.
+        /// </summary>
+        protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
+        {
+            base.OnRowsAdded(e);
+            for (int i = e.RowIndex; i < e.RowIndex + e.RowCount; i++)
+            {
+                Rows[i].Cells.CollectionChanged += OnRowCellsChanged;
+            }
+        }
+
+        private void OnRowCellsChanged(object sender, CollectionChangeEventArgs e)
+        {
+            DataGridViewCellCollection cells = sender as DataGridViewCellCollection;
+            DataGridViewCell added = e.Element as DataGridViewCell;
+            if (e.Action == CollectionChangeAction.Add && cells != null && added != null && cells.Count > ColumnCount)
+            {
+                cells.RemoveAt(added.ColumnIndex + 1);
+            }
+        }
+
+        /// <summary>
         /// Captures the selection before the base handler changes it, so a click on one checkbox
         /// can apply its new value to every row that was selected.
         /// </summary>

@@ -67,5 +67,76 @@ namespace FTAManager.Tests
                 Assert.Equal(new[] { "v4_10", "v5_2" }, listed.OrderBy(n => n).ToArray());
             }
         }
+    
+        [Fact]
+        public void BorrowByFileCarriesTheRequestAndReportsTheRefusedUpdate()
+        {
+            using (ProgramHarness program = new ProgramHarness())
+            {
+                program.Scratch.Containers(Containers + "<Container serial=\"3-3000003\" type=\"CodeMeter\" description=\"Laptop\" />");
+                program.RefreshFeatures();
+                string folder = Path.Combine(program.Scratch.Folder, "stick");
+                Directory.CreateDirectory(folder);
+
+                // The borrowing computer writes its container's request into an empty data file.
+                PageGetDataFile getDataFile = StartByFile(program, PageID.BorrowByFileSetup, "radioCreateRequest", folder);
+                program.Next(getDataFile);
+                PageGetBindings getBindings = program.Page<PageGetBindings>();
+                program.SetCells(program.Grid(getBindings, "dataGridBindings"), "colSelected", true, r => (string)r.Cells["colBinding"].Value == "3-3000003");
+                program.Next(getBindings);
+                Assert.Contains("transferRequest=", File.ReadAllText(Path.Combine(folder, "borrow.xml")));
+
+                // The lending computer picks the licence and term; the runtime refuses the update.
+                getDataFile = StartByFile(program, PageID.BorrowByFileSetup, "radioCreateUpdate", folder);
+                program.Next(getDataFile);
+                PageBorrowByFileSelect select = program.Page<PageBorrowByFileSelect>();
+                program.SetCells(program.Grid(select, "gridSelect"), "colSelect", true);
+                program.Next(select);
+                PageBorrowByFileSetTerm term = program.Page<PageBorrowByFileSetTerm>();
+                program.Next(term);
+
+                Assert.Equal(PageID.BorrowByFileSetTerm, program.Leaf);
+                Assert.Equal(program.Run(() => TorvaZa.SolviTo.FTAManager.Strings.BorrowByFileInvalidUpdate), program.ErrorsShown(term, "dateTimePicker", "textBoxDays", "textBoxHours"));
+                Assert.DoesNotContain("ContainerUpdate", File.ReadAllText(Path.Combine(folder, "borrow.xml")));
+            }
+        }
+
+        [Fact]
+        public void ReturnByFileReportsTheRefusedReturnContext()
+        {
+            using (ProgramHarness program = new ProgramHarness())
+            {
+                program.Scratch.Containers(Containers);
+                program.RefreshFeatures();
+
+                PageGetDataFile getDataFile = StartByFile(program, PageID.ReturnByFileSetup, "radioGetContext", Path.Combine(program.Scratch.Folder));
+                program.Next(getDataFile);
+                PageReturnByFileSelect select = program.Page<PageReturnByFileSelect>();
+                program.SetCells(program.Grid(select, "gridSelect"), "colSelect", true);
+                program.Next(select);
+
+                Assert.Equal(PageID.ReturnByFileSelect, program.Leaf);
+                Assert.Contains(program.Run(() => TorvaZa.SolviTo.FTAManager.Strings.ReturnByFileInvalidContext), program.Texts(select));
+            }
+        }
+
+        /// <summary>Opens a by-file wizard on the given leg and names its data file.</summary>
+        private static PageGetDataFile StartByFile(ProgramHarness program, PageID setup, string leg, string folder)
+        {
+            program.Navigate(setup);
+            PageID firstStep = setup == PageID.BorrowByFileSetup ? PageID.BorrowByFile : PageID.ReturnByFile;
+            if (program.Leaf != firstStep)
+            {
+                // Next on the last step starts the wizard again.
+                program.Next(program.LeafPage);
+            }
+            PageBase first = program.LeafPage;
+            program.Check(first, leg);
+            program.Next(first);
+            PageGetDataFile getDataFile = (PageGetDataFile)program.LeafPage;
+            program.SetText(getDataFile, "textBoxFileLocation", folder);
+            program.SetText(getDataFile, "textBoxFileName", setup == PageID.BorrowByFileSetup ? "borrow" : "return");
+            return getDataFile;
+        }
     }
 }

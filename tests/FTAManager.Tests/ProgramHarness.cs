@@ -98,12 +98,17 @@ namespace FTAManager.Tests
         /// <summary>Runs on the UI thread and waits for the result.</summary>
         public T Run<T>(Func<T> action)
         {
-            return (T)Form.Invoke(action);
+            if (!Form.InvokeRequired)
+                return action();
+
+            IAsyncResult result = Form.BeginInvoke(action);
+            Assert.True(result.AsyncWaitHandle.WaitOne(60000), "The UI thread did not answer." + String.Join("\n", Errors));
+            return (T)Form.EndInvoke(result);
         }
 
         public void Run(Action action)
         {
-            Form.Invoke(action);
+            Run<object>(() => { action(); return null; });
         }
 
         /// <summary>Starts on the UI thread without waiting (for calls that show modal dialogs).</summary>
@@ -137,7 +142,8 @@ namespace FTAManager.Tests
         }
 
         /// <summary>Types text into a grid cell as a user does: edit, type, leave.</summary>
-        public void Type(DataGridView grid, int row, string column, string text)
+        /// <param name="leaveTo">A column to move to afterwards, as Tab does, which validates the cell</param>
+        public void Type(DataGridView grid, int row, string column, string text, string leaveTo = null)
         {
             Run(() =>
             {
@@ -145,6 +151,8 @@ namespace FTAManager.Tests
                 grid.BeginEdit(true);
                 grid.EditingControl.Text = text;
                 grid.EndEdit();
+                if (leaveTo != null)
+                    grid.CurrentCell = grid.Rows[row].Cells[leaveTo];
             });
         }
 
@@ -168,9 +176,14 @@ namespace FTAManager.Tests
         }
 
         /// <summary>The page the window shows.</summary>
+        public PageBase LeafPage
+        {
+            get { return Run(() => Form.Controls.Find("tabPageControl", true).OfType<PageBase>().Single().GetLeafPage); }
+        }
+
         public PageID Leaf
         {
-            get { return Run(() => Form.Controls.Find("tabPageControl", true).OfType<PageBase>().Single().GetLeafPage.GetPageID); }
+            get { return LeafPage.GetPageID; }
         }
 
         /// <summary>Sets a control's text, as typing does.</summary>
@@ -208,6 +221,21 @@ namespace FTAManager.Tests
             return Run(() => grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[column].Value)).ToArray());
         }
 
+        /// <summary>Clicks a link label (which may open a dialog, so this does not wait).</summary>
+        public IAsyncResult ClickLink(Control page, string name)
+        {
+            LinkLabel link = Run(() => page.Controls.Find(name, true).OfType<LinkLabel>().Single());
+            return Begin(() => typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                                                .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) }));
+        }
+
+        /// <summary>Clicks a button that may open a dialog, without waiting.</summary>
+        public IAsyncResult BeginClick(Control page, string name)
+        {
+            Button button = Run(() => page.Controls.Find(name, true).OfType<Button>().Single());
+            return Begin(() => button.PerformClick());
+        }
+
         /// <summary>Clicks a cell's content, as the mouse does on a link cell.</summary>
         public IAsyncResult ClickCell(DataGridView grid, int row, string column)
         {
@@ -215,14 +243,14 @@ namespace FTAManager.Tests
                                                    .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns[column].Index, row) }));
         }
 
-        /// <summary>The errors an error provider of a page shows.</summary>
-        public string ErrorsShown(Control page)
+        /// <summary>The errors a page's error provider shows on the named controls.</summary>
+        public string ErrorsShown(Control page, params string[] names)
         {
             return Run(() =>
             {
                 ErrorProvider provider = (ErrorProvider)page.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                                                                  .Single(f => f.FieldType == typeof(ErrorProvider)).GetValue(page);
-                return String.Join("\n", All(page).Select(c => provider.GetError(c)).Where(e => !String.IsNullOrEmpty(e)));
+                return String.Join("\n", names.Select(n => provider.GetError(page.Controls.Find(n, true).Single())).Where(e => !String.IsNullOrEmpty(e)));
             });
         }
 
@@ -256,7 +284,13 @@ namespace FTAManager.Tests
         /// <summary>The text of every label and text box on a form.</summary>
         public string Texts(Control control)
         {
-            return Run(() => String.Join("\n", All(control).Where(c => c is Label || c is TextBoxBase).Select(c => c.Text)));
+            return Run(() =>
+            {
+                // A message box draws its text itself (on Mono it keeps it in a field).
+                System.Reflection.FieldInfo message = control.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                return String.Join("\n", new[] { control.Text, message == null ? null : (string)message.GetValue(control) }
+                                              .Concat(All(control).Where(c => c is Label || c is TextBoxBase).Select(c => c.Text)));
+            });
         }
 
         public void WaitUntil(Func<bool> condition, string what)
@@ -290,6 +324,8 @@ namespace FTAManager.Tests
             // next test's window is the only one told.
             Run(() =>
             {
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != Form).ToList())
+                    dialog.Dispose();
                 foreach (Control control in All(Form))
                     NotificationCenter.RemoveObserver(control);
                 NotificationCenter.RemoveObserver(Form);

@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Windows.Forms;
+using TorvaZa.SolviTo.FTAManager;
+using TorvaZa.SolviTo.FTAManager.Presenter;
+using TorvaZa.SolviTo.FTAManager.View;
+using Xunit;
+
+namespace FTAManager.Tests
+{
+    /// <summary>
+    /// The Advanced tab: servers, the search path, CodeMeter and renewal settings, file access and
+    /// bindings.
+    /// </summary>
+    public class AdvancedJobTests
+    {
+        [Fact]
+        public void TheSearchPathIsEditedAndSavedOnlyBySave()
+        {
+            using (ProgramHarness program = new ProgramHarness())
+            {
+                PageFindActivations find = program.Page<PageFindActivations>();
+                program.Navigate(PageID.FindAvailableActivations);
+                IAsyncResult open = program.ClickLink(find, "linkPathUpdate");
+                DialogSearchPath dialog = (DialogSearchPath)program.WaitForForm(f => f is DialogSearchPath);
+                DataGridView grid = program.Grid(dialog, "dataGridViewPaths");
+                Assert.Equal(new[] { program.Scratch.Activations }, program.Column(grid, "colPathPath"));
+
+                program.Click(dialog, "buttonAdd");
+                // On Mono the new row's edit goes to the cell it replaced, so the text is put in place.
+                program.Run(() =>
+                {
+                    grid.CancelEdit();
+                    grid.Rows[1].Cells["colPathPath"].Value = "27000@licserver";
+                    grid.Rows[1].Cells["colPathSelected"].Value = true;
+                    grid.CurrentCell = grid.Rows[1].Cells["colPathSelected"];
+                });
+                Assert.Equal("", program.Run(() => grid.Rows[1].ErrorText));
+
+                // A click on the dialog's background saves nothing.
+                program.Run(() => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dialog, new object[] { EventArgs.Empty }));
+                Assert.True(program.Run(() => dialog.Visible));
+                Assert.DoesNotContain("licserver", program.Run(() => program.Presenter.SearchPath.Select(e => e.Text).ToArray()));
+
+                program.Click(dialog, "buttonSave1");
+                program.End(open);
+                Assert.Equal(new[] { program.Scratch.Activations, "27000@licserver" }, program.Run(() => program.Presenter.SearchPath.Select(e => e.Text).ToArray()));
+
+                // The Find page lists the server, and that it does not answer.
+                DataGridView paths = program.Grid(find, "dataGridViewPaths");
+                program.WaitUntil(() => program.Run(() => paths.Rows.Cast<DataGridViewRow>().Any(r => (string)r.Cells["colPathPath"].Value == "27000@licserver" && r.ErrorText == Strings.ServerStatusFnpUnresponsive)), "the server's status");
+            }
+        }
+
+        [Fact]
+        public void TheServicesAreShownAndRefreshed()
+        {
+            using (ProgramHarness program = new ProgramHarness())
+            {
+                program.Navigate(PageID.ManageServer);
+                PageManageServer page = program.Page<PageManageServer>();
+                string running = program.Run(() => Strings.ServerStatusRunning);
+                program.WaitUntil(() => program.Texts(page).Contains(String.Format(program.Run(() => Strings.ServerStatusStopped), program.Run(() => Strings.ShortNameFlexNet))), "the stopped FlexNet service");
+
+                program.Click(page, "buttonFNPServerRefresh");
+                program.WaitUntil(() => program.Texts(page).Contains(running), "the running services");
+            }
+        }
+
+        [Fact]
+        public void CodeMeterAndRenewalSettingsAreKept()
+        {
+            using (ProgramHarness program = new ProgramHarness())
+            {
+                string preferences = Path.Combine(program.Scratch.Folder, "data", "preferences.txt");
+
+                program.Navigate(PageID.ConfigCMServer);
+                PageConfigCMServer codeMeter = program.Page<PageConfigCMServer>();
+                program.Check(codeMeter, "chkboxFavorCM");
+                program.Check(codeMeter, "chkboxRunNetworkServer");
+                IAsyncResult apply = program.BeginClick(codeMeter, "buttonCMApply");
+                program.Answer(f => f.Text == program.Run(() => Strings.CodeMeterSeverCaption), "", "Yes");
+                program.End(apply);
+                Assert.Contains("FavorCM=True", File.ReadAllText(preferences));
+                Assert.Contains("RunCMNetworkServer=True", File.ReadAllText(preferences));
+
+                program.Navigate(PageID.ConfigAutoRenewal);
+                PageConfigAutoRenewal renewal = program.Page<PageConfigAutoRenewal>();
+                program.Check(renewal, "autoRenewEnabledCheckBox");
+                program.SetText(renewal, "periodicTimeTextBox", "3");
+                program.Click(renewal, "applyButton");
+                Assert.Contains("AutoRenewalEnabled=True", File.ReadAllText(preferences));
+                Assert.Contains("PeriodicAutoRenewalMinutes=4320", File.ReadAllText(preferences));
+            }
+        }
+
+        [Fact]
+        public void FileAccessReportsWhatCannotBeOpenedAndBindingsAreListed()
+        {
+            using (ProgramHarness program = new ProgramHarness())
+            {
+                program.Navigate(PageID.FileAccess);
+                PageFileAccess files = program.Page<PageFileAccess>();
+                IAsyncResult click = program.BeginClick(files, "buttonViewDiagnostics");
+                string shown = program.Answer(f => f.Text == program.Run(() => Strings.CaptionCantFindDiagnosticsViewer), "FTDiagViewer.exe", "OK");
+                program.End(click);
+                Assert.Contains("FTDiagViewer.exe", shown);
+
+                program.Navigate(PageID.ShowBindings);
+                PageShowBindings bindings = program.Page<PageShowBindings>();
+                Assert.Contains("HOSTNAME=" + Dns.GetHostName(), program.Column(program.Grid(bindings, "dataGridBindings"), "colBinding"));
+            }
+        }
+    }
+}
