@@ -22,14 +22,14 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
 		private System.ComponentModel.IContainer components;
 		private TableLayoutPanel tableLayoutPanel1;
-		private Label label1;
+		protected Label label1;
 		private RadioButton radioButtonCalendar;
 		private RadioButton radioButtonDays;
 		private RadioButton radioButtonHours;
 		private DateTimePicker dateTimePicker;
 		private TextBox textBoxDays;
 		private TextBox textBoxHours;
-		private Label label2;
+		protected Label label2;
 		private ErrorProvider errorProvider;
 
 		/// <summary>
@@ -158,6 +158,30 @@ namespace TorvaZa.SolviTo.FTAManager.View
 		public override bool NavigateToNextPageApproved()
 		{
 			// Save the hours defined by the user and do try to write into the file
+			int hours = SelectedHours();
+
+			actionHandler.OnSetBorrowHours(hours);
+			// A null or empty string means the write succeeded; any other text is the message to
+			// show.
+			string error = actionHandler.OnWriteBorrowUpdate();
+			if (String.IsNullOrEmpty(error))
+			{
+				return true;
+			}
+			else
+			{
+				// The error goes on the control of the option that is checked, and Next stays
+				// disabled until ValidateData runs again.
+				SetError(error);
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// The borrow term the user chose, in hours.
+		/// </summary>
+		protected int SelectedHours()
+		{
 			int hours = 0;
 			if (radioButtonCalendar.Checked)
 			{
@@ -192,23 +216,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 					Tracer.TraceVerbose(ex.Message);
 				}
 			}
-
-
-			actionHandler.OnSetBorrowHours(hours);
-			// A null or empty string means the write succeeded; any other text is the message to
-			// show.
-			string error = actionHandler.OnWriteBorrowUpdate();
-			if (String.IsNullOrEmpty(error))
-			{
-				return true;
-			}
-			else
-			{
-				// The error goes on the control of the option that is checked, and Next stays
-				// disabled until ValidateData runs again.
-				SetError(error);
-				return false;
-			}
+			return hours;
 		}
 
 		private void SetError(string strError)
