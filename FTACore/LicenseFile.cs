@@ -14,7 +14,7 @@ namespace TorvaZa.SolviTo.FTACore
     /// </summary>
     internal class LicenseLine
     {
-        private static readonly Regex TokenPattern = new Regex("\"[^\"]*\"|\\S+");
+        private static readonly Regex TokenPattern = new Regex("(?:[^\\s\"]|\"[^\"]*\")+");
 
         private readonly List<string> tokens;
 

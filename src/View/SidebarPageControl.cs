@@ -84,7 +84,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 LinkLabel link = flowLayoutPanelSidebar.Controls[i] as LinkLabel;
                 if (link != null)
                 {
-                    link.Font = new Font(link.Font, (i == index) ? FontStyle.Bold : FontStyle.Regular);
+                    link.Font = new Font(flowLayoutPanelSidebar.Font, (i == index) ? FontStyle.Bold : FontStyle.Regular);
                 }
             }
         }

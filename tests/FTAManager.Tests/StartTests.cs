@@ -22,6 +22,7 @@ namespace FTAManager.Tests
                 program.RefreshFeatures();
                 Assert.Equal(1, program.Run(() => grid.Rows.Count));
                 Assert.Equal("SN100", program.Run(() => grid.Rows[0].Cells["colActSerialNumber"].Value));
+                Assert.Equal("Product cad", program.Run(() => grid.Rows[0].Cells["colActProduct"].Value));
                 Assert.Equal(1, program.Run(() => tabs.SelectedIndex));
             }
         }
