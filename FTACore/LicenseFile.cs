@@ -14,7 +14,8 @@ namespace TorvaZa.SolviTo.FTACore
     /// </summary>
     internal class LicenseLine
     {
-        private static readonly Regex TokenPattern = new Regex("\"[^\"]*\"|\\S+");
+        // A token may hold a quoted value with spaces, as NOTICE="Product name" does.
+        private static readonly Regex TokenPattern = new Regex("(?:[^\\s\"]|\"[^\"]*\")+|\\S+");
 
         private readonly List<string> tokens;
 

@@ -76,7 +76,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
 												 .Replace("{", "\\{")
 												 .Replace("}", "\\}")
 												 // Escape and make HTML newlines into RTF ones.
-												 .Replace("<br>", "\\\n")
+												 // (\par: Mono's reader takes a backslash-newline for a control word.)
+												 .Replace("<br>", "\\par\n")
 												 // Translate bold tags into RTF bold control words.
 												 .Replace("<b>", "\\b ")
 												 .Replace("</b>", "\\b0 ");
