@@ -413,14 +413,15 @@ namespace TorvaZa.SolviTo.FTACore
         }
 
         /// <summary>
-        /// Reads the file. An empty file reads as an empty transport file.
+        /// Reads the file. An empty file, or one not written yet, reads as an empty transport file.
         /// </summary>
         public void Read()
         {
             XDocument document;
             try
             {
-                if (new FileInfo(fileSpec).Length == 0)
+                // A rehost writes its request into a file the user has just named.
+                if (!File.Exists(fileSpec) || new FileInfo(fileSpec).Length == 0)
                     return;
                 document = XDocument.Load(fileSpec);
             }
