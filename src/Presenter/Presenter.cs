@@ -1618,6 +1618,9 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
         /// <param name="sourcePath">Base path of where to look for activations</param>
         public void OnMoveToDefaultFrom(String sourcePath)
         {
+            // The results are of this move only, also when it finds nothing to move.
+            moveFileResults.Clear();
+
             if (!Directory.Exists(sourcePath))
                 return;
 

@@ -74,6 +74,17 @@ namespace FTAManager.Tests
                 Assert.True(File.Exists(Path.Combine(program.Scratch.Activations, "new.lic")));
                 Assert.False(File.Exists(Path.Combine(downloads, "new.lic")));
                 Assert.Equal(1, program.Run(() => program.Grid(program.Page<PageCopyFilesConfirmation>(), "dataGridFiles").Rows.Count));
+
+                // Files for another computer only are not taken, and no earlier move is shown as done.
+                program.Scratch.Write(downloads, "other.lic", Scratch.Feature("cad", "HOSTNAME=otherpc", "SN8"));
+                program.Next(program.LeafPage);
+                program.Check(choose, "radioButtonPhaseComplete");
+                program.Next(choose);
+                location = program.Page<PageGetDownloadedFilesLocation>();
+                program.SetText(location, "textBoxFileLocation", downloads);
+                program.Next(location);
+                Assert.True(File.Exists(Path.Combine(downloads, "other.lic")));
+                Assert.Equal(0, program.Run(() => program.Grid(program.Page<PageCopyFilesConfirmation>(), "dataGridFiles").Rows.Count));
             }
         }
     }
