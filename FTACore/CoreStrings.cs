@@ -12,8 +12,6 @@ namespace TorvaZa.SolviTo.FTACore
         internal static string LicenseTypeUnknown { get { return "Unknown"; } }
         internal static string UserCanceled { get { return "Canceled by the user."; } }
         internal static string ActivationNotFound { get { return "No activation of serial number {0} for {1} was found."; } }
-        internal static string ActivationFileExists { get { return "The activation file {0} already exists."; } }
-        internal static string FeatureNotServed { get { return "{0} is not served by {1}."; } }
         internal static string NoActivationService { get { return "No activation web service is configured."; } }
         internal static string TransportFileNoName { get { return "No transport file is named."; } }
         internal static string TransportFileFolderMissing { get { return "The folder {0} does not exist."; } }
