@@ -116,7 +116,15 @@ namespace TorvaZa.SolviTo.FTACore
         /// </summary>
         public bool IsExpired
         {
-            get { return (null != ExpiryDate) && (DateTime.Now > ExpiryDate.Value.Date.AddDays(1).AddTicks(-1)); }
+            get { return IsPast(ExpiryDate); }
+        }
+
+        /// <summary>
+        /// True when an expiry date (valid to the last tick of its day) has passed.
+        /// </summary>
+        internal static bool IsPast(DateTime? expiry)
+        {
+            return (null != expiry) && (DateTime.Now > expiry.Value.Date.AddDays(1).AddTicks(-1));
         }
 
         public bool IsBetweenStartAndEndDates

@@ -93,7 +93,7 @@ namespace TorvaZa.SolviTo.FTACore
 
         public bool IsExpired()
         {
-            return (null != Expiration) && (DateTime.Now > Expiration.Value.Date.AddDays(1).AddTicks(-1));
+            return FeatureInfo.IsPast(Expiration);
         }
 
         /// <summary>
