@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using TorvaZa.SolviTo.FTACore;
 using TorvaZa.SolviTo.FTAManager.Presenter;
@@ -30,6 +31,9 @@ namespace TorvaZa.SolviTo.FTAManager
             ActRequestList initialItems = InitialActivationItems(args);
             presenter.SetInitialActivationItems(initialItems);
 
+            // Mono posts every Windows Forms context to the thread that made the first one, so the
+            // main thread makes it before the splash screen's thread does.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             SplashScreen.ShowSplashScreen();
 
             FormMain form = new FormMain(presenter, initialItems.Count > 0 ? PageID.GetNewActivations : PageID.Home);

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace TorvaZa.SolviTo.FTAManager.View
@@ -18,6 +19,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
         private volatile bool isCanceled;
         private bool isDone;
         private bool closeRequested;
+        private readonly Thread uiThread = Thread.CurrentThread;
 
         protected Label labelStatus;
         protected ProgressBar progressBar;
@@ -158,7 +160,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
         private void OnUiThread(MethodInvoker action)
         {
-            if (InvokeRequired)
+            // Mono's InvokeRequired stays false on every thread until after Load, so the threads are compared.
+            if (Thread.CurrentThread != uiThread)
             {
                 try
                 {

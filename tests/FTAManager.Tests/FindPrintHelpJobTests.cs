@@ -156,6 +156,7 @@ namespace FTAManager.Tests
                     Assert.False(String.IsNullOrEmpty(version));
                     Assert.Contains(version, shown);
                 }
+                Assert.Contains("Legal notices", shown);
                 click = program.ClickLink(dialog, "linkLabelLegalNotices");
                 Assert.Contains("196866.htm", program.Answer(f => f != dialog && f.Text != caption, "help viewer", "OK"));
                 program.End(click);

@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using TorvaZa.SolviTo.FTAManager.Presenter;
 using TorvaZa.SolviTo.FTAManager.View;
@@ -28,6 +30,31 @@ namespace FTAManager.Tests
                 Assert.Contains("ABCDE12345", shown);
 
                 Assert.Equal(PageID.GetNewActivationStep2, program.Leaf);
+            }
+        }
+
+        [Fact]
+        public void AWorkersResultsReachTheProgressDialogOnItsOwnThreadEvenWhileItLoads()
+        {
+            using (ProgramHarness program = new ProgramHarness())
+            {
+                ProgressFormBase dialog = program.Run(() => new ProgressFormIndeterminate("Query", ""));
+                TextBox results = program.Run(() => dialog.Controls.Find("textBoxResults", true).OfType<TextBox>().Single());
+                Thread ui = program.Run(() => Thread.CurrentThread), changedOn = null;
+                results.TextChanged += delegate { changedOn = Thread.CurrentThread; };
+
+                // Mono raises Load before the dialog's thread owns its window, so a worker that
+                // reports then sees no InvokeRequired.
+                dialog.Load += delegate
+                {
+                    Thread worker = new Thread(() => { dialog.AddResultAsync("refused"); dialog.ThreadSafeClose(); });
+                    worker.Start();
+                    worker.Join();
+                };
+                IAsyncResult shown = program.Begin(() => dialog.ShowDialog(program.Form));
+                program.Answer(f => f == dialog, "refused", "Close");
+                program.End(shown);
+                Assert.Same(ui, changedOn);
             }
         }
 

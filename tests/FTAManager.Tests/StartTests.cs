@@ -1,29 +1,53 @@
+using System;
+using System.Diagnostics;
 using System.IO;
-using System.Linq;
-using System.Windows.Forms;
-using TorvaZa.SolviTo.FTAManager.View;
+using System.Threading;
 using Xunit;
 
 namespace FTAManager.Tests
 {
     public class StartTests
     {
+        /// <summary>
+        /// The built program, started as the README says (Main shows the splash screen first),
+        /// over a scratch folder: the model's events reach the main window after the splash closes.
+        /// </summary>
         [Fact]
-        public void TheMainWindowOpensWithItsTabsAndListsTheActivationFiles()
+        public void StartedThroughMainTheModelsEventsReachTheMainWindow()
         {
-            using (ProgramHarness program = new ProgramHarness())
+            using (Scratch scratch = new Scratch())
             {
-                TabControl tabs = program.Run(() => program.Form.Controls.Find("tabControl", true).OfType<TabControl>().Single());
-                Assert.Equal(new[] { "Home", "Manage activations", "Advanced" }, program.Run(() => tabs.TabPages.Cast<TabPage>().Select(t => t.Text).ToArray()));
+                string built = AppDomain.CurrentDomain.BaseDirectory;
+                string app = Path.Combine(scratch.Folder, "app");
+                Directory.CreateDirectory(app);
+                foreach (string file in Directory.GetFiles(built))
+                    File.Copy(file, Path.Combine(app, Path.GetFileName(file)));
+                string config = Path.Combine(app, "FTAManager.exe.config");
+                File.WriteAllText(config, File.ReadAllText(config)
+                                              .Replace("key=\"DataFolder\" value=\"\"", "key=\"DataFolder\" value=\"" + Path.Combine(scratch.Folder, "data") + "\"")
+                                              .Replace("key=\"ActivationFolder\" value=\"\"", "key=\"ActivationFolder\" value=\"" + scratch.Activations + "\""));
+                scratch.Write(scratch.Activations, "cad.lic", Scratch.Feature("cad", Scratch.ThisHost, "SN100"));
 
-                program.Scratch.Write(program.Scratch.Activations, "cad.lic", Scratch.Feature("cad", Scratch.ThisHost, "SN100"));
-                program.Navigate(TorvaZa.SolviTo.FTAManager.Presenter.PageID.FindAvailableActivations);
-                DataGridView grid = program.Run(() => program.Page<PageFindActivations>().DataGridActivations);
-                program.RefreshFeatures();
-                Assert.Equal(1, program.Run(() => grid.Rows.Count));
-                Assert.Equal("SN100", program.Run(() => grid.Rows[0].Cells["colActSerialNumber"].Value));
-                Assert.Equal("Product cad", program.Run(() => grid.Rows[0].Cells["colActProduct"].Value));
-                Assert.Equal(1, program.Run(() => tabs.SelectedIndex));
+                using (Process program = Process.Start(new ProcessStartInfo("mono", "FTAManager.exe") { WorkingDirectory = app, UseShellExecute = false }))
+                {
+                    try
+                    {
+                        // The presenter posts this notification, which nothing observes and so is
+                        // logged, when the model's listing of the activations has ended.
+                        string log = Path.Combine(scratch.Folder, "data", "FTAManager.log");
+                        DateTime end = DateTime.Now.AddSeconds(60);
+                        while (!(File.Exists(log) && File.ReadAllText(log).Contains("\"BorrowListRefreshEnd\"")))
+                        {
+                            Assert.True(DateTime.Now < end, "The model's events did not arrive.");
+                            Thread.Sleep(200);
+                        }
+                    }
+                    finally
+                    {
+                        if (!program.HasExited)
+                            program.Kill();
+                    }
+                }
             }
         }
     }
