@@ -485,6 +485,15 @@ namespace TorvaZa.SolviTo.FTACore
                 if (2 == version.Length && Int32.TryParse(version[0], out major) && Int32.TryParse(version[1], out minor))
                     binding.BoxInfo = new BoxInfo(major, minor);
                 yield return binding;
+
+                // Every container is also reached by its universal binding.
+                if (BindingTypeCode.CodeMeter != type)
+                {
+                    BindingCmBase universal = (BindingCmBase)BindingInfo.Create(BindingTypeCode.CodeMeter, serial, binding.Name, binding.UnformattedDescription, computer,
+                                                                                binding.LicenseTransferRequest);
+                    universal.BoxInfo = binding.BoxInfo;
+                    yield return universal;
+                }
             }
         }
 

@@ -73,16 +73,18 @@ namespace FTAManager.Tests
         {
             using (ProgramHarness program = new ProgramHarness())
             {
-                program.Scratch.Containers(Containers + "<Container serial=\"3-3000003\" type=\"CodeMeter\" description=\"Laptop\" />");
+                program.Scratch.Containers(Containers + "<Container serial=\"3-3000003\" type=\"CodeMeterComputer\" description=\"Laptop\" />");
                 program.RefreshFeatures();
                 string folder = Path.Combine(program.Scratch.Folder, "stick");
                 Directory.CreateDirectory(folder);
 
-                // The borrowing computer writes its container's request into an empty data file.
+                // The borrowing computer writes its container's request (by its universal binding) into an empty data file.
                 PageGetDataFile getDataFile = StartByFile(program, PageID.BorrowByFileSetup, "radioCreateRequest", folder);
                 program.Next(getDataFile);
                 PageGetBindings getBindings = program.Page<PageGetBindings>();
-                program.SetCells(program.Grid(getBindings, "dataGridBindings"), "colSelected", true, r => (string)r.Cells["colBinding"].Value == "3-3000003");
+                DataGridView bindings = program.Grid(getBindings, "dataGridBindings");
+                Assert.Equal(new[] { "3-1000001", "3-2000002", "3-3000003" }, program.Column(bindings, "colBinding"));
+                program.SetCells(bindings, "colSelected", false, r => (string)r.Cells["colBinding"].Value != "3-3000003");
                 program.Next(getBindings);
                 Assert.Contains("transferRequest=", File.ReadAllText(Path.Combine(folder, "borrow.xml")));
 
