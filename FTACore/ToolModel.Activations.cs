@@ -156,7 +156,7 @@ namespace TorvaZa.SolviTo.FTACore
 
         public byte[] CreateReturnContext(FeatureInfoCm feature)
         {
-            return CodeMeterData("return context", feature.SelectedDestination, null);
+            return codeMeter.ReturnContext((null == feature.SelectedDestination) ? null : feature.SelectedDestination.HostID);
         }
 
         public byte[] GetReturnUpdate(FeatureInfoCm feature, byte[] returnContext)

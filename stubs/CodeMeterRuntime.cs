@@ -2,7 +2,7 @@
 // licences in them, licence transfer, update files, the network server and WebAdmin. A device
 // and a licence server, so it reports the containers and licences that a plain XML file lists
 // (none when the file is absent) and refuses every licence transfer, receipt and update import.
-// Making a transfer request for a container grants nothing, so it is answered.
+// Making a transfer request or a return context for a container grants nothing, so both are answered.
 //
 // The container list file:
 // <Containers>
@@ -111,6 +111,14 @@ namespace Stubs
         {
             string request = String.Format("CmTransferRequest;container={0};time={1:o}", containerSerial, DateTime.UtcNow);
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(request));
+        }
+
+        /// <summary>
+        /// The container's return context for a borrowed licence, a request to give it back.
+        /// </summary>
+        public byte[] ReturnContext(string containerSerial)
+        {
+            return Encoding.UTF8.GetBytes(String.Format("CmReturnContext;container={0};time={1:o}", containerSerial, DateTime.UtcNow));
         }
 
         /// <summary>

@@ -104,21 +104,20 @@ namespace FTAManager.Tests
         }
 
         [Fact]
-        public void ReturnByFileReportsTheRefusedReturnContext()
+        public void ReturnByFileCarriesTheReturnContext()
         {
             using (ProgramHarness program = new ProgramHarness())
             {
                 program.Scratch.Containers(Containers);
                 program.RefreshFeatures();
 
-                PageGetDataFile getDataFile = StartByFile(program, PageID.ReturnByFileSetup, "radioGetContext", Path.Combine(program.Scratch.Folder));
+                // The borrowing computer writes the return context into the data file.
+                PageGetDataFile getDataFile = StartByFile(program, PageID.ReturnByFileSetup, "radioGetContext", program.Scratch.Folder);
                 program.Next(getDataFile);
                 PageReturnByFileSelect select = program.Page<PageReturnByFileSelect>();
                 program.SetCells(program.Grid(select, "gridSelect"), "colSelect", true);
                 program.Next(select);
-
-                Assert.Equal(PageID.ReturnByFileSelect, program.Leaf);
-                Assert.Contains(program.Run(() => TorvaZa.SolviTo.FTAManager.Strings.ReturnByFileInvalidContext), program.Texts(select));
+                Assert.Contains("<ReturnContext>", File.ReadAllText(Path.Combine(program.Scratch.Folder, "return.xml")));
             }
         }
 
