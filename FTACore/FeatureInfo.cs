@@ -322,7 +322,7 @@ namespace TorvaZa.SolviTo.FTACore
         /// <summary>The container holding the licence.</summary>
         public BindingInfo Source { get; set; }
 
-        /// <summary>The container the licence goes to (borrowed into, or chosen to borrow into).</summary>
+        /// <summary>The container the licence goes to (chosen to borrow into, or given back to when borrowed).</summary>
         public BindingInfo SelectedDestination { get; set; }
 
         /// <summary>The containers the licence can be transferred into.</summary>

@@ -156,7 +156,7 @@ namespace TorvaZa.SolviTo.FTACore
 
         public byte[] CreateReturnContext(FeatureInfoCm feature)
         {
-            return codeMeter.ReturnContext((null == feature.SelectedDestination) ? null : feature.SelectedDestination.HostID);
+            return codeMeter.ReturnContext((null == feature.Source) ? null : feature.Source.HostID);
         }
 
         public byte[] GetReturnUpdate(FeatureInfoCm feature, byte[] returnContext)
@@ -166,7 +166,7 @@ namespace TorvaZa.SolviTo.FTACore
 
         public byte[] CreateReturnReceipt(FeatureInfoCm feature)
         {
-            return CodeMeterData("return receipt", feature.SelectedDestination, null);
+            return CodeMeterData("return receipt", feature.Source, null);
         }
 
         private string CodeMeterError(string operation, string container, byte[] data)

@@ -274,11 +274,10 @@ namespace TorvaZa.SolviTo.FTACore
                     string borrowedFrom = license.Get("borrowedFrom");
                     if (!String.IsNullOrEmpty(borrowedFrom))
                     {
-                        // A borrowed licence: the container it came from is its source, this
-                        // container the destination it went to.
+                        // A borrowed licence: this container, which holds it, is its source, and
+                        // the container it came from, and goes back to, its destination.
                         feature.BorrowContext = BorrowContext.User;
-                        feature.SelectedDestination = source;
-                        feature.Source = BindingInfo.Create(BindingTypeCode.CodeMeter, borrowedFrom, null, null, null, null);
+                        feature.SelectedDestination = BindingInfo.Create(BindingTypeCode.CodeMeter, borrowedFrom, null, null, null, null);
                         feature.BorrowStartTime = Date(license.Get("borrowStart"));
                         feature.BorrowEndTime = Date(license.Get("borrowEnd"));
                     }
@@ -303,9 +302,8 @@ namespace TorvaZa.SolviTo.FTACore
             if (null == cm)
                 return new List<ConcurrentFeatureDetail>();
 
-            BindingInfo container = cm.IsBorrowed ? cm.SelectedDestination : cm.Source;
             return codeMeter.Containers()
-                            .Where(c => null != container && c.Get("serial") == container.HostID)
+                            .Where(c => null != cm.Source && c.Get("serial") == cm.Source.HostID)
                             .SelectMany(c => c.Children)
                             .Where(l => l.Get("feature") == cm.FeatureName && l.Get("serialNumber") == cm.SerialNumber)
                             .SelectMany(l => l.Children)
@@ -405,7 +403,7 @@ namespace TorvaZa.SolviTo.FTACore
                     {
                         FeatureInfoCm cm = feature as FeatureInfoCm;
                         if (null != cm)
-                            codeMeter.Transfer("return", (null == cm.SelectedDestination) ? null : cm.SelectedDestination.HostID, null);
+                            codeMeter.Transfer("return", (null == cm.Source) ? null : cm.Source.HostID, null);
                         else
                             flexNet.Return(feature.FeatureName, feature.Server);
                     }

@@ -17,7 +17,7 @@ namespace FTAManager.Tests
             "<Container serial=\"3-1000001\" type=\"CustomerContainer\" description=\"Lab server\">" +
             "<License feature=\"cad\" product=\"CAD\" version=\"2.0\" productVersion=\"2024\" serialNumber=\"S1\" quantity=\"3\" borrowHours=\"72\" /></Container>" +
             "<Container serial=\"3-2000002\" type=\"CodeMeterDongle\" description=\"CmStick\">" +
-            "<License feature=\"cam\" product=\"CAM\" version=\"1.0\" productVersion=\"2023\" serialNumber=\"S2\" quantity=\"1\" borrowedFrom=\"3-1000001\" borrowStart=\"2026-12-01T08:00:00Z\" borrowEnd=\"2027-01-01T08:00:00Z\" /></Container>";
+            "<License feature=\"cad\" product=\"CAD\" version=\"2.0\" productVersion=\"2024\" serialNumber=\"S1\" quantity=\"1\" borrowedFrom=\"3-1000001\" borrowStart=\"2026-12-01T08:00:00Z\" borrowEnd=\"2027-01-01T08:00:00Z\" /></Container>";
 
         [Fact]
         public void OnlineBorrowAndReturnReportTheRefusals()
@@ -43,10 +43,10 @@ namespace FTAManager.Tests
                 program.Navigate(PageID.ReturnActivations);
                 PageReturnSelect returnSelect = program.Page<PageReturnSelect>();
                 DataGridView returnGrid = program.Grid(returnSelect, "gridSelect");
-                Assert.Equal(new[] { "cam" }, program.Column(returnGrid, "colActivation"));
+                Assert.Equal(new[] { "cad" }, program.Column(returnGrid, "colActivation"));
                 program.SetCells(returnGrid, "colSelect", true);
                 shown = program.Next(returnSelect, () => program.Answer(f => f is ProgressFormBase, "refused", "Close"));
-                Assert.Contains("cam: The CodeMeter runtime refused the return", shown);
+                Assert.Contains("cad: The CodeMeter runtime refused the return", shown);
             }
         }
 
@@ -104,7 +104,7 @@ namespace FTAManager.Tests
         }
 
         [Fact]
-        public void ReturnByFileCarriesTheReturnContext()
+        public void ReturnByFileCarriesTheReturnContextAndReportsTheRefusedUpdate()
         {
             using (ProgramHarness program = new ProgramHarness())
             {
@@ -118,6 +118,13 @@ namespace FTAManager.Tests
                 program.SetCells(program.Grid(select, "gridSelect"), "colSelect", true);
                 program.Next(select);
                 Assert.Contains("<ReturnContext>", File.ReadAllText(Path.Combine(program.Scratch.Folder, "return.xml")));
+
+                // The lending computer finds the lent licence; the runtime refuses the return update.
+                getDataFile = StartByFile(program, PageID.ReturnByFileSetup, "radioGetUpdate", program.Scratch.Folder);
+                program.Next(getDataFile);
+                PageBase update = program.LeafPage;
+                program.Next(update);
+                Assert.Contains(program.Run(() => TorvaZa.SolviTo.FTAManager.Strings.InvalidReturnUpdateData), program.Texts(update));
             }
         }
 
