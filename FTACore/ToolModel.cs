@@ -296,7 +296,7 @@ namespace TorvaZa.SolviTo.FTACore
             return features;
         }
 
-        private List<ConcurrentFeatureDetail> Uses(FeatureInfo feature, bool borrowed)
+        private List<ConcurrentFeatureDetail> Uses(FeatureInfo feature, bool borrowedOnly)
         {
             FeatureInfoCm cm = feature as FeatureInfoCm;
             if (null == cm)
@@ -307,7 +307,7 @@ namespace TorvaZa.SolviTo.FTACore
                             .SelectMany(c => c.Children)
                             .Where(l => l.Get("feature") == cm.FeatureName && l.Get("serialNumber") == cm.SerialNumber)
                             .SelectMany(l => l.Children)
-                            .Where(u => ("true" == u.Get("borrowed")) == borrowed)
+                            .Where(u => !borrowedOnly || "true" == u.Get("borrowed"))
                             .Select(u => new ConcurrentFeatureDetail(u.Get("user"), u.Get("computer"), (int)Math.Max(1u, UInt("quantity", u)), Date(u.Get("start")), Date(u.Get("end"))))
                             .ToList();
         }

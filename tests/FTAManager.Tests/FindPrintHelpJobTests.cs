@@ -25,7 +25,7 @@ namespace FTAManager.Tests
             {
                 program.Scratch.Containers(
                     "<Container serial=\"3-1000001\" type=\"CustomerContainer\" description=\"Lab server\">" +
-                    "<License feature=\"cad\" product=\"CAD\" version=\"2.0\" serialNumber=\"S1\" quantity=\"3\" inUse=\"1\" borrowHours=\"72\">" +
+                    "<License feature=\"cad\" product=\"CAD\" version=\"2.0\" serialNumber=\"S1\" quantity=\"3\" inUse=\"2\" borrowHours=\"72\">" +
                     "<Use user=\"ann\" computer=\"PC1\" quantity=\"1\" start=\"2026-01-01T08:00:00\" borrowed=\"false\" />" +
                     "<Use user=\"bob\" computer=\"LAPTOP2\" quantity=\"1\" start=\"2026-02-01T08:00:00\" end=\"2026-02-04T08:00:00\" borrowed=\"true\" />" +
                     "</License></Container>");
@@ -36,13 +36,16 @@ namespace FTAManager.Tests
                 DataGridView grid = program.Grid(program.Page<PageFindActivations>(), "dataGridViewActivations");
                 int cad = Array.IndexOf(program.Column(grid, "colActActivation"), "cad");
                 int old = Array.IndexOf(program.Column(grid, "colActActivation"), "old");
-                Assert.Equal(new[] { "3", "1", "1" }, new[] { "colActTotal", "colActInUse", "colActBorrowed" }.Select(c => program.Column(grid, c)[cad]).ToArray());
+                Assert.Equal(new[] { "3", "2", "1" }, new[] { "colActTotal", "colActInUse", "colActBorrowed" }.Select(c => program.Column(grid, c)[cad]).ToArray());
                 Assert.Equal(String.Format(program.Run(() => Strings.ExpiredWarning), new DateTime(2020, 1, 1).ToLocalTime().ToLongDateString()),
                              program.Run(() => grid.Rows[old].ErrorText));
 
                 IAsyncResult click = program.ClickCell(grid, cad, "colActInUse");
                 Form inUse = program.WaitForForm(f => f is DialogInUseDetail);
-                Assert.Equal(new[] { "PC1" }, program.Column(program.Grid(inUse, "gridDetails"), "colComputer"));
+                // The in-use count counts the borrowed uses too.
+                DataGridView uses = program.Grid(inUse, "gridDetails");
+                Assert.Equal(new[] { "PC1", "LAPTOP2" }, program.Column(uses, "colComputer"));
+                Assert.Equal(new[] { "In use", "Borrowed" }, program.Column(uses, "colType"));
                 program.Click(inUse, "buttonOK");
                 program.End(click);
 
