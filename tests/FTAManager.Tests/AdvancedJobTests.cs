@@ -29,15 +29,13 @@ namespace FTAManager.Tests
                 Assert.Equal(new[] { program.Scratch.Activations }, program.Column(grid, "colPathPath"));
 
                 program.Click(dialog, "buttonAdd");
-                // On Mono the new row's edit goes to the cell it replaced, so the text is put in place.
-                program.Run(() =>
+                // Typed as a user does; a bad port is flagged until it is corrected.
+                foreach (string port in new[] { "27000", "99999", "27000" })
                 {
-                    grid.CancelEdit();
-                    grid.Rows[1].Cells["colPathPath"].Value = "27000@licserver";
-                    grid.Rows[1].Cells["colPathSelected"].Value = true;
-                    grid.CurrentCell = grid.Rows[1].Cells["colPathSelected"];
-                });
-                Assert.Equal("", program.Run(() => grid.Rows[1].ErrorText));
+                    program.Type(grid, 1, "colPathPath", port + "@licserver", "colPathSelected");
+                    Assert.Equal(port == "99999" ? program.Run(() => Strings.PathValidationIllegalPortNumber) : "", program.Run(() => grid.Rows[1].ErrorText));
+                }
+                program.SetCells(grid, "colPathSelected", true, r => r.Index == 1);
 
                 // A click on the dialog's background saves nothing.
                 program.Run(() => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dialog, new object[] { EventArgs.Empty }));
