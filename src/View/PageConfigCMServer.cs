@@ -138,8 +138,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
         // Read CM settings from AppPrefs and set form controls
         void GetCMsettings(bool forceRead)
         {
-            // If Apply button is Ennabled, then a setting has been changed
-            if (forceRead || !buttonCMApply.Enabled)
+            // If a check box differs from the last values read, then a setting has been changed
+            // (the Apply button reads as disabled under Mono while a prompt is open)
+            if (forceRead || (isNetworkServer == chkboxRunNetworkServer.Checked && isFavorCM == chkboxFavorCM.Checked))
             {
                 // In the chained assignment the check box is set first, raising CheckedChanged,
                 // and the field second.
@@ -158,7 +159,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             if ((timerCount % 5) == 0)
             {
                 // timerCount starts at 0, so ticks 0, 5, 10 read at 0 s, 5 s and 10 s. Passing
-                // false skips the read while Apply is enabled, so polling never overwrites
+                // false skips the read while a setting is changed, so polling never overwrites
                 // unapplied edits.
                 GetCMsettings(false);
             }
@@ -195,9 +196,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
             // if setting has been changed ennable the button
             if (isNetworkServer != chkboxRunNetworkServer.Checked || isFavorCM != chkboxFavorCM.Checked)
             {
-                // buttonCMApply.Enabled doubles as the pending-changes flag read by GetCMsettings
-                // and PageDidBecomeInactive, so it must track whether either check box differs
-                // from the last values read.
+                // buttonCMApply.Enabled doubles as the pending-changes flag read by
+                // PageDidBecomeInactive, so it must track whether either check box differs from
+                // the last values read.
                 buttonCMApply.Enabled = true;
                 lblCMApply.Enabled = true;
             }

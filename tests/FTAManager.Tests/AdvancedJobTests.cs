@@ -79,6 +79,9 @@ namespace FTAManager.Tests
                 program.Check(codeMeter, "chkboxFavorCM");
                 program.Check(codeMeter, "chkboxRunNetworkServer");
                 IAsyncResult apply = program.BeginClick(codeMeter, "buttonCMApply");
+                // The page's timer reads the settings every 5 s; the choice outlasts it.
+                program.WaitForForm(f => f.Text == program.Run(() => Strings.CodeMeterSeverCaption));
+                System.Threading.Thread.Sleep(6000);
                 program.Answer(f => f.Text == program.Run(() => Strings.CodeMeterSeverCaption), "", "Yes");
                 program.End(apply);
                 Assert.Contains("FavorCM=True", File.ReadAllText(preferences));
