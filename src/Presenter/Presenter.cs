@@ -4352,7 +4352,14 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
         public void OnCMWebAdmin()
         {
             int port = Singleton<AppPreference>.SharedInstance.CMNetworkPort;
-            Process.Start("http://localhost:" + port + "/container.html");
+            try
+            {
+                Process.Start("http://localhost:" + port + "/container.html");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, Strings.WebsiteErrorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         /// <summary>

@@ -87,6 +87,11 @@ namespace FTAManager.Tests
                 Assert.Contains("FavorCM=True", File.ReadAllText(preferences));
                 Assert.Contains("RunCMNetworkServer=True", File.ReadAllText(preferences));
 
+                // No program here opens the WebAdmin address: the user is told, and the program stays.
+                IAsyncResult webAdmin = program.BeginClick(codeMeter, "buttonCMWebAdmin");
+                program.Answer(f => f.Text == program.Run(() => Strings.WebsiteErrorCaption), "", "OK");
+                program.End(webAdmin);
+
                 program.Navigate(PageID.ConfigAutoRenewal);
                 PageConfigAutoRenewal renewal = program.Page<PageConfigAutoRenewal>();
                 program.Check(renewal, "autoRenewEnabledCheckBox");
