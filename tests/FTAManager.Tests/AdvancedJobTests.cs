@@ -95,6 +95,15 @@ namespace FTAManager.Tests
                 program.Navigate(PageID.ConfigAutoRenewal);
                 PageConfigAutoRenewal renewal = program.Page<PageConfigAutoRenewal>();
                 program.Check(renewal, "autoRenewEnabledCheckBox");
+                // Days out of range show the error's icon (on Mono a child of the box's layout panel) once laid out.
+                program.SetText(renewal, "periodicTimeTextBox", "15");
+                Assert.Equal(program.Run(() => Strings.ValidatePeriodicRenewTimeOutOfRange), program.ErrorsShown(renewal, "periodicTimeTextBox"));
+                Assert.True(program.Run(() =>
+                {
+                    Control panel = renewal.Controls.Find("periodicTimeTextBox", true).Single().Parent;
+                    panel.PerformLayout();
+                    return panel.Controls.Cast<Control>().Any(c => c.GetType().Name == "ErrorWindow" && c.Visible && c.Height > 0);
+                }), "The error's icon is not shown.");
                 program.SetText(renewal, "periodicTimeTextBox", "3");
                 program.Click(renewal, "applyButton");
                 Assert.Contains("AutoRenewalEnabled=True", File.ReadAllText(preferences));
