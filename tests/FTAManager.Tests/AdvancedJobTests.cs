@@ -29,15 +29,13 @@ namespace FTAManager.Tests
                 Assert.Equal(new[] { program.Scratch.Activations }, program.Column(grid, "colPathPath"));
 
                 program.Click(dialog, "buttonAdd");
-                // On Mono the new row's edit goes to the cell it replaced, so the text is put in place.
-                program.Run(() =>
+                // Typed as a user does; a bad port is flagged until it is corrected.
+                foreach (string port in new[] { "27000", "99999", "27000" })
                 {
-                    grid.CancelEdit();
-                    grid.Rows[1].Cells["colPathPath"].Value = "27000@licserver";
-                    grid.Rows[1].Cells["colPathSelected"].Value = true;
-                    grid.CurrentCell = grid.Rows[1].Cells["colPathSelected"];
-                });
-                Assert.Equal("", program.Run(() => grid.Rows[1].ErrorText));
+                    program.Type(grid, 1, "colPathPath", port + "@licserver", "colPathSelected");
+                    Assert.Equal(port == "99999" ? program.Run(() => Strings.PathValidationIllegalPortNumber) : "", program.Run(() => grid.Rows[1].ErrorText));
+                }
+                program.SetCells(grid, "colPathSelected", true, r => r.Index == 1);
 
                 // A click on the dialog's background saves nothing.
                 program.Run(() => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dialog, new object[] { EventArgs.Empty }));
@@ -81,14 +79,31 @@ namespace FTAManager.Tests
                 program.Check(codeMeter, "chkboxFavorCM");
                 program.Check(codeMeter, "chkboxRunNetworkServer");
                 IAsyncResult apply = program.BeginClick(codeMeter, "buttonCMApply");
+                // The page's timer reads the settings every 5 s; the choice outlasts it.
+                program.WaitForForm(f => f.Text == program.Run(() => Strings.CodeMeterSeverCaption));
+                System.Threading.Thread.Sleep(6000);
                 program.Answer(f => f.Text == program.Run(() => Strings.CodeMeterSeverCaption), "", "Yes");
                 program.End(apply);
                 Assert.Contains("FavorCM=True", File.ReadAllText(preferences));
                 Assert.Contains("RunCMNetworkServer=True", File.ReadAllText(preferences));
 
+                // No program here opens the WebAdmin address: the user is told, and the program stays.
+                IAsyncResult webAdmin = program.BeginClick(codeMeter, "buttonCMWebAdmin");
+                program.Answer(f => f.Text == program.Run(() => Strings.WebsiteErrorCaption), "", "OK");
+                program.End(webAdmin);
+
                 program.Navigate(PageID.ConfigAutoRenewal);
                 PageConfigAutoRenewal renewal = program.Page<PageConfigAutoRenewal>();
                 program.Check(renewal, "autoRenewEnabledCheckBox");
+                // Days out of range show the error's icon (on Mono a child of the box's layout panel) once laid out.
+                program.SetText(renewal, "periodicTimeTextBox", "15");
+                Assert.Equal(program.Run(() => Strings.ValidatePeriodicRenewTimeOutOfRange), program.ErrorsShown(renewal, "periodicTimeTextBox"));
+                Assert.True(program.Run(() =>
+                {
+                    Control panel = renewal.Controls.Find("periodicTimeTextBox", true).Single().Parent;
+                    panel.PerformLayout();
+                    return panel.Controls.Cast<Control>().Any(c => c.GetType().Name == "ErrorWindow" && c.Visible && c.Height > 0);
+                }), "The error's icon is not shown.");
                 program.SetText(renewal, "periodicTimeTextBox", "3");
                 program.Click(renewal, "applyButton");
                 Assert.Contains("AutoRenewalEnabled=True", File.ReadAllText(preferences));
