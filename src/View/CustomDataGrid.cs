@@ -222,6 +222,12 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 // before it is copied to the others.
                 base.OnCellContentClick(e);
 
+                // Mono toggles a clicked check box only in its editing value and raises no
+                // CurrentCellDirtyStateChanged, so the toggle is committed here.
+                IDataGridViewEditingCell toggled = CurrentCell as DataGridViewCheckBoxCell;
+                if (null != toggled && toggled.EditingCellValueChanged)
+                    CommitEdit(DataGridViewDataErrorContexts.Commit);
+
                 if (null == checkboxColumn) return;
                 if (e.RowIndex < 0) return;
                 if (e.ColumnIndex != checkboxColumn.Index) return;

@@ -78,8 +78,11 @@ namespace FTAManager.Tests
                 program.Next(getDataFile);
                 Assert.Equal(PageID.GetNewActivationStepGetBindings, program.Leaf);
                 PageGetBindings getBindings = program.Page<PageGetBindings>();
-                program.Run(() => program.Grid(getBindings, "dataGridBindings").Rows.Cast<DataGridViewRow>()
-                                         .Single(r => (string)r.Cells["colBinding"].Value == "3-1000001").Cells["colSelected"].Value = true);
+                // Ticked by a click, which Mono toggles only in the cell's editing value.
+                DataGridView bindings = program.Grid(getBindings, "dataGridBindings");
+                int stick = Array.IndexOf(program.Column(bindings, "colBinding"), "3-1000001");
+                program.Run(() => bindings.CurrentCell = bindings.Rows[stick].Cells["colSelected"]);
+                program.End(program.ClickCell(bindings, stick, "colSelected"));
                 program.Next(getBindings);
                 Assert.Equal(PageID.GetNewActivationStepCreateDataFile, program.Leaf);
 
