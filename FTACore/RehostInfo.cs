@@ -221,6 +221,7 @@ namespace TorvaZa.SolviTo.FTACore
             {
                 foreach (LicenseFile file in LicenseFile.ReadAll(activationPaths))
                 {
+                    int foundBefore = found;
                     foreach (LicenseLine line in file.Lines.ToList())
                     {
                         bool match = (null != Line) ? line.SameAs(Line)
@@ -234,7 +235,9 @@ namespace TorvaZa.SolviTo.FTACore
                         else
                             file.Lines.Remove(line);
                     }
-                    file.Save();
+                    // Only a file the activation was in is written (or, left empty, deleted).
+                    if (found > foundBefore)
+                        file.Save();
                 }
             }
             catch (Exception ex)

@@ -91,6 +91,7 @@ namespace FTAManager.Tests
             using (ProgramHarness program = new ProgramHarness())
             {
                 string licence = program.Scratch.Write(program.Scratch.Activations, "cad.lic", Scratch.Feature("cad", Scratch.ThisHost, "SN1"), Scratch.Feature("cam", Scratch.ThisHost, "SN2"));
+                string client = program.Scratch.Write(program.Scratch.Activations, "client.lic", "SERVER licsrv ANY 27000", "USE_SERVER");
                 program.Navigate(PageID.ManualRehost);
                 PageBase select = program.LeafPage;
                 Assert.Equal(PageID.RehostSelectActivationsNoInternet, select.GetPageID);
@@ -103,6 +104,7 @@ namespace FTAManager.Tests
                 Assert.Matches(RehostCode, program.Column(results, "colRehostCode").Single());
                 Assert.DoesNotContain("SN=SN1 ", File.ReadAllText(licence));
                 Assert.Contains("SN=SN2 ", File.ReadAllText(licence));
+                Assert.True(File.Exists(client));
             }
         }
 
