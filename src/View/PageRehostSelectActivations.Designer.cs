@@ -126,7 +126,6 @@ namespace TorvaZa.SolviTo.FTAManager.View {
 			this.colQuantityToRehost.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 			resources.ApplyResources(this.colQuantityToRehost, "colQuantityToRehost");
 			this.colQuantityToRehost.Name = "colQuantityToRehost";
-			this.colQuantityToRehost.ReadOnly = true;
 			this.colQuantityToRehost.Resizable = System.Windows.Forms.DataGridViewTriState.True;
 			this.colQuantityToRehost.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Automatic;
 			// 

@@ -27,13 +27,23 @@ namespace FTAManager.Tests
         {
             using (ProgramHarness program = new ProgramHarness())
             {
-                string licence = program.Scratch.Write(program.Scratch.Activations, "cad.lic", Scratch.Feature("cad", Scratch.ThisHost, "SN1"));
+                string licence = program.Scratch.Write(program.Scratch.Activations, "cad.lic", Scratch.Feature("cad", Scratch.ThisHost, "SN1"), Scratch.Feature("cam", Scratch.ThisHost, "SN2", "4"));
                 program.Navigate(PageID.Rehost);
                 Assert.Equal(PageID.RehostSelectActivationsWithInternet, program.Leaf);
                 PageBase select = program.LeafPage;
-                program.SetCells(program.Grid(select, "gridSelect"), "colSelectForRehost", true);
+                DataGridView grid = program.Grid(select, "gridSelect");
 
-                Assert.Equal(new[] { "SN1" }, program.Next(select, () => Confirm(program)));
+                // The counted activation's quantity is chosen in its combo box, which ticks the row.
+                program.Run(() =>
+                {
+                    grid.CurrentCell = grid.Rows[1].Cells["colQuantityToRehost"];
+                    ((ComboBox)grid.EditingControl).SelectedItem = "2";
+                    grid.CurrentCell = grid.Rows[1].Cells["colProductForRehost"];
+                });
+                program.SetCells(grid, "colSelectForRehost", true, r => r.Index == 0);
+                Assert.Equal("2", program.Column(grid, "colQuantityToRehost")[1]);
+
+                Assert.Equal(new[] { "SN1", "SN2" }, program.Next(select, () => Confirm(program)));
                 Assert.Equal(PageID.RehostEndInternetFail, program.Leaf);
                 Assert.Contains("refused the rehost request", program.Texts(program.LeafPage));
                 Assert.Contains("SN=SN1", File.ReadAllText(licence));
