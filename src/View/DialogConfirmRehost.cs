@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using TorvaZa.SolviTo.FTACore;
 
@@ -43,8 +44,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
                     DataGridViewRow row = this.gridRehost.Rows[index];
                     row.Cells["colProduct"].Value = rehostInfo.ProductName;
                     row.Cells["colSerialNumber"].Value = rehostInfo.SerialNumber;
-                    // A partial quantity, when one was chosen, is the quantity to rehost.
-                    row.Cells["colQuantity"].Value = (rehostInfo.PartialQuantity > 0) ? rehostInfo.PartialQuantity : rehostInfo.Quantity;
+                    // A partial quantity, when one was chosen, is the quantity to rehost; an
+                    // uncounted activation (quantity 0) is one, as the list it was chosen in shows.
+                    row.Cells["colQuantity"].Value = (rehostInfo.PartialQuantity > 0) ? rehostInfo.PartialQuantity : Math.Max(rehostInfo.Quantity, 1);
                 }
             }
         }

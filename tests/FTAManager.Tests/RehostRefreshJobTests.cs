@@ -41,9 +41,8 @@ namespace FTAManager.Tests
                     grid.CurrentCell = grid.Rows[1].Cells["colProductForRehost"];
                 });
                 program.SetCells(grid, "colSelectForRehost", true, r => r.Index == 0);
-                Assert.Equal("2", program.Column(grid, "colQuantityToRehost")[1]);
 
-                Assert.Equal(new[] { "SN1", "SN2" }, program.Next(select, () => Confirm(program)));
+                Assert.Equal(new[] { "SN1 1", "SN2 2" }, program.Next(select, () => Confirm(program)));
                 Assert.Equal(PageID.RehostEndInternetFail, program.Leaf);
                 Assert.Contains("refused the rehost request", program.Texts(program.LeafPage));
                 Assert.Contains("SN=SN1", File.ReadAllText(licence));
@@ -65,7 +64,7 @@ namespace FTAManager.Tests
                 PageBase select = program.LeafPage;
                 Assert.Equal(PageID.RehostSelectActivationsNearInternet, select.GetPageID);
                 program.SetCells(program.Grid(select, "gridSelect"), "colSelectForRehost", true);
-                Assert.Equal(new[] { "SN1" }, program.Next(select, () => Confirm(program)));
+                Assert.Equal(new[] { "SN1 1" }, program.Next(select, () => Confirm(program)));
                 Assert.Equal(PageID.RehostEndOtherInternet, program.Leaf);
                 RehostInfo written = Read(transportFile).RehostList.Single();
                 Assert.Equal("SN1", written.SerialNumber);
@@ -83,7 +82,7 @@ namespace FTAManager.Tests
 
                 fileName = StartDisconnected(program, PageID.Rehost, PageID.RehostDisconnectedStart, "radioButtonCompleteRehost");
                 program.SetText(fileName, "textBoxFileLocation", transportFile);
-                Assert.Equal(new[] { "SN1" }, program.Next(fileName, () => Confirm(program)));
+                Assert.Equal(new[] { "SN1 4" }, program.Next(fileName, () => Confirm(program)));
 
                 Assert.Equal(PageID.RehostEndOtherInternetPhase2, program.Leaf);
                 Assert.False(File.Exists(licence));
@@ -106,7 +105,7 @@ namespace FTAManager.Tests
                 PageBase select = program.LeafPage;
                 Assert.Equal(PageID.RehostSelectActivationsNoInternet, select.GetPageID);
                 program.SetCells(program.Grid(select, "gridSelect"), "colSelectForRehost", true, r => (string)r.Cells["colSerialForRehost"].Value == "SN1");
-                Assert.Equal(new[] { "SN1" }, program.Next(select, () => Confirm(program)));
+                Assert.Equal(new[] { "SN1 1" }, program.Next(select, () => Confirm(program)));
 
                 Assert.Equal(PageID.RehostEndNoInternet, program.Leaf);
                 DataGridView results = program.Grid(program.LeafPage, "gridRehost");
@@ -198,11 +197,12 @@ namespace FTAManager.Tests
             return program.LeafPage;
         }
 
-        /// <summary>Confirms the rehost dialog and returns the serial numbers it listed.</summary>
+        /// <summary>Confirms the rehost dialog and returns the serial numbers and quantities it listed.</summary>
         private static string[] Confirm(ProgramHarness program)
         {
             Form dialog = program.WaitForForm(f => f is DialogConfirmRehost);
-            string[] listed = program.Column(program.Grid(dialog, "gridRehost"), "colSerialNumber");
+            DataGridView grid = program.Grid(dialog, "gridRehost");
+            string[] listed = program.Column(grid, "colSerialNumber").Zip(program.Column(grid, "colQuantity"), (s, q) => s + " " + q).ToArray();
             program.Click(dialog, "buttonOK");
             return listed;
         }
