@@ -111,6 +111,7 @@ namespace FTAManager.Tests
                 DataGridView results = program.Grid(program.LeafPage, "gridRehost");
                 Assert.Equal(new[] { "SN1" }, program.Column(results, "colSerialNumber"));
                 Assert.Matches(RehostCode, program.Column(results, "colRehostCode").Single());
+                AssertWhole(program, results, "colProductName", "colRehostCode");
                 Assert.DoesNotContain("SN=SN1 ", File.ReadAllText(licence));
                 Assert.Contains("SN=SN2 ", File.ReadAllText(licence));
                 Assert.True(File.Exists(client));
@@ -202,9 +203,17 @@ namespace FTAManager.Tests
         {
             Form dialog = program.WaitForForm(f => f is DialogConfirmRehost);
             DataGridView grid = program.Grid(dialog, "gridRehost");
+            AssertWhole(program, grid, "colProduct");
             string[] listed = program.Column(grid, "colSerialNumber").Zip(program.Column(grid, "colQuantity"), (s, q) => s + " " + q).ToArray();
             program.Click(dialog, "buttonOK");
             return listed;
+        }
+
+        /// <summary>Each column is as wide as its longest value.</summary>
+        private static void AssertWhole(ProgramHarness program, DataGridView grid, params string[] columns)
+        {
+            foreach (string column in columns)
+                Assert.True(program.Run(() => grid.Columns[column].Width >= grid.Rows.Cast<DataGridViewRow>().Max(r => r.Cells[column].PreferredSize.Width)), column + " cuts its values off.");
         }
 
         private static TransportFile Read(string path)
