@@ -3117,7 +3117,15 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
                     var transporter = new TransportFile(fileSpec);
                     if (transporter != null)
                     {
-                        transporter.Read();
+                        try
+                        {
+                            transporter.Read();
+                        }
+                        catch (TransportFileException)
+                        {
+                            // A file that is not a transport file holds no updates for this computer.
+                            return false;
+                        }
 
                         // Some transport files contain - activations to give to us, csf/reload to give to us.
 

@@ -81,6 +81,8 @@ namespace FTAManager.Tests
                 back.Write();
 
                 fileName = StartDisconnected(program, PageID.Rehost, PageID.RehostDisconnectedStart, "radioButtonCompleteRehost");
+                program.SetText(fileName, "textBoxFileLocation", licence);
+                Assert.False(program.Run(() => fileName.Parent.Parent.Parent.Controls.Find("buttonNext", true).Single().Enabled));
                 program.SetText(fileName, "textBoxFileLocation", transportFile);
                 Assert.Equal(new[] { "SN1 4" }, program.Next(fileName, () => Confirm(program)));
 
