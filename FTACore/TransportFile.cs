@@ -585,13 +585,12 @@ namespace TorvaZa.SolviTo.FTACore
         {
             string computer = (string)element.Attribute("computer");
             string expiration = (string)element.Attribute("expiration");
+            // A FlexNet activation written without a binding is bound to its host ID on its computer.
             BindingTypeCode code;
-            BindingInfo binding = null;
-            if (Enum.TryParse((string)element.Attribute("bindingType"), true, out code))
-            {
-                binding = BindingInfo.Create(code, (string)element.Attribute("hostId"), null, (string)element.Attribute("description"), computer, null);
-                binding.LoadedFromTransportFileName = fileSpec;
-            }
+            if (!Enum.TryParse((string)element.Attribute("bindingType"), true, out code))
+                code = BindingTypeCode.Local;
+            BindingInfo binding = BindingInfo.Create(code, (string)element.Attribute("hostId"), null, (string)element.Attribute("description"), computer, null);
+            binding.LoadedFromTransportFileName = fileSpec;
 
             string serial = (string)element.Attribute("serial");
             string product = (string)element.Attribute("product");
@@ -610,7 +609,7 @@ namespace TorvaZa.SolviTo.FTACore
             }
             else
             {
-                info = new RehostFnp(serial, (string)element.Attribute("hostId"), product, quantity, partialQuantity, expiration, version,
+                info = new RehostFnp(serial, binding, product, quantity, partialQuantity, expiration, version,
                                      productVersion, sedbId, rehostSedbIds, activationSedbId, computer, this, false);
             }
             info.RehostCode = (string)element.Attribute("code");

@@ -138,6 +138,18 @@ namespace FTAManager.Tests
                 program.Run(() => grid.CurrentCell = grid.Rows[0].Cells["colProductName"]);
                 program.SetCells(grid, "colSelect", true);
                 Assert.False(program.Run(() => select.Parent.Parent.Parent.Controls.Find("buttonNext", true).Single().Enabled));
+
+                // Another computer's refresh data file is imported: its activation is listed under that computer.
+                string dataFile = Path.Combine(program.Scratch.Folder, "other.xml");
+                TransportFile other = new TransportFile(dataFile);
+                other.RefreshList.Add(new RefreshInfo(new RehostFnp("SN9", "HOSTNAME=other", "Product other", 0, 0, "2099-01-01", "1.0", "1.0", 0u, "0", 0u, "OTHERPC", null, true)));
+                other.Write();
+                IAsyncResult import = program.BeginClick(select, "buttonImport");
+                Form open = program.WaitForForm(f => f.Text == "Open");
+                program.Run(() => open.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = dataFile);
+                program.Click(open, "Open");
+                program.End(import);
+                Assert.Contains("OTHERPC: HOSTNAME=other", program.Column(grid, "colBinding"));
             }
         }
 
