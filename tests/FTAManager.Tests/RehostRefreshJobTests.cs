@@ -27,13 +27,22 @@ namespace FTAManager.Tests
         {
             using (ProgramHarness program = new ProgramHarness())
             {
-                string licence = program.Scratch.Write(program.Scratch.Activations, "cad.lic", Scratch.Feature("cad", Scratch.ThisHost, "SN1"));
+                string licence = program.Scratch.Write(program.Scratch.Activations, "cad.lic", Scratch.Feature("cad", Scratch.ThisHost, "SN1"), Scratch.Feature("cam", Scratch.ThisHost, "SN2", "4"));
                 program.Navigate(PageID.Rehost);
                 Assert.Equal(PageID.RehostSelectActivationsWithInternet, program.Leaf);
                 PageBase select = program.LeafPage;
-                program.SetCells(program.Grid(select, "gridSelect"), "colSelectForRehost", true);
+                DataGridView grid = program.Grid(select, "gridSelect");
 
-                Assert.Equal(new[] { "SN1" }, program.Next(select, () => Confirm(program)));
+                // The counted activation's quantity is chosen in its combo box, which ticks the row.
+                program.Run(() =>
+                {
+                    grid.CurrentCell = grid.Rows[1].Cells["colQuantityToRehost"];
+                    ((ComboBox)grid.EditingControl).SelectedItem = "2";
+                    grid.CurrentCell = grid.Rows[1].Cells["colProductForRehost"];
+                });
+                program.SetCells(grid, "colSelectForRehost", true, r => r.Index == 0);
+
+                Assert.Equal(new[] { "SN1 1", "SN2 2" }, program.Next(select, () => Confirm(program)));
                 Assert.Equal(PageID.RehostEndInternetFail, program.Leaf);
                 Assert.Contains("refused the rehost request", program.Texts(program.LeafPage));
                 Assert.Contains("SN=SN1", File.ReadAllText(licence));
@@ -55,7 +64,7 @@ namespace FTAManager.Tests
                 PageBase select = program.LeafPage;
                 Assert.Equal(PageID.RehostSelectActivationsNearInternet, select.GetPageID);
                 program.SetCells(program.Grid(select, "gridSelect"), "colSelectForRehost", true);
-                Assert.Equal(new[] { "SN1" }, program.Next(select, () => Confirm(program)));
+                Assert.Equal(new[] { "SN1 1" }, program.Next(select, () => Confirm(program)));
                 Assert.Equal(PageID.RehostEndOtherInternet, program.Leaf);
                 RehostInfo written = Read(transportFile).RehostList.Single();
                 Assert.Equal("SN1", written.SerialNumber);
@@ -72,8 +81,10 @@ namespace FTAManager.Tests
                 back.Write();
 
                 fileName = StartDisconnected(program, PageID.Rehost, PageID.RehostDisconnectedStart, "radioButtonCompleteRehost");
+                program.SetText(fileName, "textBoxFileLocation", licence);
+                Assert.False(program.Run(() => fileName.Parent.Parent.Parent.Controls.Find("buttonNext", true).Single().Enabled));
                 program.SetText(fileName, "textBoxFileLocation", transportFile);
-                Assert.Equal(new[] { "SN1" }, program.Next(fileName, () => Confirm(program)));
+                Assert.Equal(new[] { "SN1 4" }, program.Next(fileName, () => Confirm(program)));
 
                 Assert.Equal(PageID.RehostEndOtherInternetPhase2, program.Leaf);
                 Assert.False(File.Exists(licence));
@@ -91,18 +102,21 @@ namespace FTAManager.Tests
             using (ProgramHarness program = new ProgramHarness())
             {
                 string licence = program.Scratch.Write(program.Scratch.Activations, "cad.lic", Scratch.Feature("cad", Scratch.ThisHost, "SN1"), Scratch.Feature("cam", Scratch.ThisHost, "SN2"));
+                string client = program.Scratch.Write(program.Scratch.Activations, "client.lic", "SERVER licsrv ANY 27000", "USE_SERVER");
                 program.Navigate(PageID.ManualRehost);
                 PageBase select = program.LeafPage;
                 Assert.Equal(PageID.RehostSelectActivationsNoInternet, select.GetPageID);
                 program.SetCells(program.Grid(select, "gridSelect"), "colSelectForRehost", true, r => (string)r.Cells["colSerialForRehost"].Value == "SN1");
-                Assert.Equal(new[] { "SN1" }, program.Next(select, () => Confirm(program)));
+                Assert.Equal(new[] { "SN1 1" }, program.Next(select, () => Confirm(program)));
 
                 Assert.Equal(PageID.RehostEndNoInternet, program.Leaf);
                 DataGridView results = program.Grid(program.LeafPage, "gridRehost");
                 Assert.Equal(new[] { "SN1" }, program.Column(results, "colSerialNumber"));
                 Assert.Matches(RehostCode, program.Column(results, "colRehostCode").Single());
+                AssertWhole(program, results, "colProductName", "colRehostCode");
                 Assert.DoesNotContain("SN=SN1 ", File.ReadAllText(licence));
                 Assert.Contains("SN=SN2 ", File.ReadAllText(licence));
+                Assert.True(File.Exists(client));
             }
         }
 
@@ -124,6 +138,18 @@ namespace FTAManager.Tests
                 program.Run(() => grid.CurrentCell = grid.Rows[0].Cells["colProductName"]);
                 program.SetCells(grid, "colSelect", true);
                 Assert.False(program.Run(() => select.Parent.Parent.Parent.Controls.Find("buttonNext", true).Single().Enabled));
+
+                // Another computer's refresh data file is imported: its activation is listed under that computer.
+                string dataFile = Path.Combine(program.Scratch.Folder, "other.xml");
+                TransportFile other = new TransportFile(dataFile);
+                other.RefreshList.Add(new RefreshInfo(new RehostFnp("SN9", "HOSTNAME=other", "Product other", 0, 0, "2099-01-01", "1.0", "1.0", 0u, "0", 0u, "OTHERPC", null, true)));
+                other.Write();
+                IAsyncResult import = program.BeginClick(select, "buttonImport");
+                Form open = program.WaitForForm(f => f.Text == "Open");
+                program.Run(() => open.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = dataFile);
+                program.Click(open, "Open");
+                program.End(import);
+                Assert.Contains("OTHERPC: HOSTNAME=other", program.Column(grid, "colBinding"));
             }
         }
 
@@ -186,13 +212,22 @@ namespace FTAManager.Tests
             return program.LeafPage;
         }
 
-        /// <summary>Confirms the rehost dialog and returns the serial numbers it listed.</summary>
+        /// <summary>Confirms the rehost dialog and returns the serial numbers and quantities it listed.</summary>
         private static string[] Confirm(ProgramHarness program)
         {
             Form dialog = program.WaitForForm(f => f is DialogConfirmRehost);
-            string[] listed = program.Column(program.Grid(dialog, "gridRehost"), "colSerialNumber");
+            DataGridView grid = program.Grid(dialog, "gridRehost");
+            AssertWhole(program, grid, "colProduct");
+            string[] listed = program.Column(grid, "colSerialNumber").Zip(program.Column(grid, "colQuantity"), (s, q) => s + " " + q).ToArray();
             program.Click(dialog, "buttonOK");
             return listed;
+        }
+
+        /// <summary>Each column is as wide as its longest value.</summary>
+        private static void AssertWhole(ProgramHarness program, DataGridView grid, params string[] columns)
+        {
+            foreach (string column in columns)
+                Assert.True(program.Run(() => grid.Columns[column].Width >= grid.Rows.Cast<DataGridViewRow>().Max(r => r.Cells[column].PreferredSize.Width)), column + " cuts its values off.");
         }
 
         private static TransportFile Read(string path)
