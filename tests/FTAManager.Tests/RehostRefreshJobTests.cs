@@ -144,6 +144,8 @@ namespace FTAManager.Tests
                 TransportFile other = new TransportFile(dataFile);
                 other.RefreshList.Add(new RefreshInfo(new RehostFnp("SN9", "HOSTNAME=other", "Product other", 0, 0, "2099-01-01", "1.0", "1.0", 0u, "0", 0u, "OTHERPC", null, true)));
                 other.Write();
+                // The dialog opens on the desktop, which Mono's dialog needs to exist, as it does on a user's computer.
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
                 IAsyncResult import = program.BeginClick(select, "buttonImport");
                 Form open = program.WaitForForm(f => f.Text == "Open");
                 program.Run(() => open.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = dataFile);
