@@ -156,7 +156,9 @@ namespace FTAManager.Tests
             EventHandler<RefreshFeatureListCompletedEventArgs> completed = (s, e) => done.Set();
             model.RefreshFeatureListProgressChanged += progress;
             model.RefreshFeatureListCompleted += completed;
-            Assert.True(model.RefreshFeatureListAsync());
+            // Started where there is no synchronization context (xunit's posts to the thread pool),
+            // so the model raises its events in order on its own thread.
+            Assert.True(System.Threading.Tasks.Task.Run(() => model.RefreshFeatureListAsync()).Result);
             Assert.True(done.WaitOne(10000));
             model.RefreshFeatureListProgressChanged -= progress;
             model.RefreshFeatureListCompleted -= completed;
