@@ -113,8 +113,14 @@ namespace TorvaZa.SolviTo.FTACore
         /// </summary>
         public List<string> RehostPath()
         {
+            return RehostPath(false);
+        }
+
+        /// <param name="tickedOnly">True for only the ticked local folders of the search path, which Find searches</param>
+        private List<string> RehostPath(bool tickedOnly)
+        {
             List<string> folders = new List<string> { LocalActivationFolder };
-            foreach (PathElementLocal element in GetSearchPathCopy().OfType<PathElementLocal>())
+            foreach (PathElementLocal element in GetSearchPathCopy().OfType<PathElementLocal>().Where(e => e.Selected || !tickedOnly))
             {
                 if (!folders.Any(f => PathElementLocal.IsEquivalentDestination(f, element.Text)))
                     folders.Add(element.Text);
@@ -200,7 +206,7 @@ namespace TorvaZa.SolviTo.FTACore
         {
             IList<string> hostIds = flexNet.HostIds();
             List<FeatureInfo> features = new List<FeatureInfo>();
-            foreach (LicenseFile file in LicenseFile.ReadAll(RehostPath()))
+            foreach (LicenseFile file in LicenseFile.ReadAll(RehostPath(true)))
             {
                 foreach (LicenseLine line in file.Lines.Where(l => l.IsBoundToAny(hostIds)))
                 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using TorvaZa.SolviTo.FTACommon;
 using TorvaZa.SolviTo.FTACore;
 using Xunit;
 
@@ -61,6 +62,24 @@ namespace FTAManager.Tests
                 Assert.Contains("SN2", File.ReadAllText(Path.Combine(scratch.Activations, "b.lic")));
                 Assert.Contains("SN3", File.ReadAllText(renamed));
                 Assert.False(File.Exists(Path.Combine(incoming, "b.lic")));
+            }
+        }
+
+        [Fact]
+        public void FindSearchesTheActivationFolderAndOnlyTheTickedLocalFolders()
+        {
+            using (Scratch scratch = new Scratch())
+            {
+                string ticked = Path.Combine(scratch.Folder, "ticked"), unticked = Path.Combine(scratch.Folder, "unticked");
+                scratch.Write(scratch.Activations, "a.lic", Scratch.Feature("cad", Scratch.ThisHost, "SN1"));
+                scratch.Write(ticked, "b.lic", Scratch.Feature("cam", Scratch.ThisHost, "SN2"));
+                scratch.Write(unticked, "c.lic", Scratch.Feature("cae", Scratch.ThisHost, "SN3"));
+                PathList searchPath = scratch.Model.GetSearchPathCopy();
+                searchPath.Add(new PathElementLocal(ticked, true));
+                searchPath.Add(new PathElementLocal(unticked, false));
+                scratch.Model.WriteSearchPath(searchPath);
+
+                Assert.Equal(new[] { "cad", "cam" }, ListFeatures(scratch.Model).Select(f => f.FeatureName).OrderBy(n => n).ToArray());
             }
         }
 
