@@ -159,9 +159,12 @@ namespace TorvaZa.SolviTo.FTACore
             return codeMeter.ReturnContext((null == feature.Source) ? null : feature.Source.HostID);
         }
 
+        /// <summary>
+        /// The runtime's refusal is thrown, so that the caller shows it.
+        /// </summary>
         public byte[] GetReturnUpdate(FeatureInfoCm feature, byte[] returnContext)
         {
-            return CodeMeterData("return", feature.Source, returnContext);
+            return codeMeter.Transfer("return", (null == feature.Source) ? null : feature.Source.HostID, returnContext);
         }
 
         public byte[] CreateReturnReceipt(FeatureInfoCm feature)

@@ -126,7 +126,8 @@ namespace Stubs
         /// </summary>
         public byte[] Transfer(string operation, string containerSerial, byte[] data)
         {
-            throw new CodeMeterException(String.Format("The CodeMeter runtime refused the {0} for container {1}.", operation, containerSerial ?? "?"));
+            throw new CodeMeterException((null == containerSerial) ? String.Format("The CodeMeter runtime refused the {0}.", operation)
+                                                                   : String.Format("The CodeMeter runtime refused the {0} for container {1}.", operation, containerSerial));
         }
 
         /// <summary>Restarts the network server, serving the LAN or not.</summary>

@@ -119,12 +119,12 @@ namespace FTAManager.Tests
                 program.Next(select);
                 Assert.Contains("<ReturnContext>", File.ReadAllText(Path.Combine(program.Scratch.Folder, "return.xml")));
 
-                // The lending computer finds the lent licence; the runtime refuses the return update.
+                // The lending computer finds the lent licence; the runtime's refusal is shown.
                 getDataFile = StartByFile(program, PageID.ReturnByFileSetup, "radioGetUpdate", program.Scratch.Folder);
                 program.Next(getDataFile);
                 PageBase update = program.LeafPage;
                 program.Next(update);
-                Assert.Contains(program.Run(() => TorvaZa.SolviTo.FTAManager.Strings.InvalidReturnUpdateData), program.Texts(update));
+                Assert.Contains("The CodeMeter runtime refused the return for container 3-1000001.", program.Texts(update));
             }
         }
 
