@@ -276,7 +276,7 @@ namespace TorvaZa.SolviTo.FTACore
             get { return bindings.Where(b => !b.IsEthernet).ToList(); }
         }
 
-        /// <summary>As DefaultEnumerator, each CodeMeter container once.</summary>
+        /// <summary>As DefaultEnumerator, each CodeMeter container once, by its universal binding.</summary>
         public IEnumerable<BindingInfo> DefaultEnumeratorWithoutCMDuplicates
         {
             get { return Distinct(DefaultEnumerator); }
@@ -287,7 +287,7 @@ namespace TorvaZa.SolviTo.FTACore
             get { return bindings.Where(b => null != b.AsCodeMeter).ToList(); }
         }
 
-        /// <summary>Each CodeMeter container once.</summary>
+        /// <summary>Each CodeMeter container once, by its universal binding.</summary>
         public IEnumerable<BindingInfo> CmByBindingEnumerator
         {
             get { return Distinct(CodeMeterEnumerator); }
@@ -330,8 +330,11 @@ namespace TorvaZa.SolviTo.FTACore
             List<BindingInfo> result = new List<BindingInfo>();
             foreach (BindingInfo binding in source)
             {
-                if (null == binding.AsCodeMeter || !result.Any(b => b.IsDuplicateOf(binding)))
+                int duplicate = (null == binding.AsCodeMeter) ? -1 : result.FindIndex(b => b.IsDuplicateOf(binding));
+                if (duplicate < 0)
                     result.Add(binding);
+                else if (BindingTypeCode.CodeMeter == binding.BindingType)
+                    result[duplicate] = binding;
             }
             return result;
         }

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace TorvaZa.SolviTo.FTAManager.View
 {
@@ -24,6 +25,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
         private DataGridViewColumn checkboxColumn;
         private bool checkboxMultiSelectEnable = true;
         private List<DataGridViewCell> formerlySelectedCells = new List<DataGridViewCell>();
+        private readonly ConditionalWeakTable<DataGridViewCell, StrongBox<object>> reportedValues = new ConditionalWeakTable<DataGridViewCell, StrongBox<object>>();
 
         public enum RowState
         {
@@ -108,6 +110,10 @@ namespace TorvaZa.SolviTo.FTAManager.View
             base.EditMode = DataGridViewEditMode.EditOnEnter;
             base.AllowUserToAddRows = false;
             base.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
+            // Mono makes the form's binding context when a bound combo box cell is first edited,
+            // and a grid that takes it rebinds and moves its current cell in the middle of that
+            // edit, which leaves the combo box showing its items' type name.
+            base.BindingContext = new BindingContext();
         }
 
         [Browsable(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
@@ -145,7 +151,58 @@ namespace TorvaZa.SolviTo.FTAManager.View
             for (int i = e.RowIndex; i < e.RowIndex + e.RowCount; i++)
             {
                 Rows[i].Cells.CollectionChanged += OnRowCellsChanged;
+                foreach (DataGridViewCell cell in Rows[i].Cells)
+                    reportedValues.GetOrCreateValue(cell).Value = cell.Value;
             }
+        }
+
+        /// <summary>
+        /// Mono raises CellValueChanged whenever a value is set, even to the value the cell holds,
+        /// so only a value that differs from the one last reported is passed on. A check box in
+        /// edit mode takes the value set as its editing value, which Mono would otherwise write back
+        /// when the cell is left. A column sized to its contents is laid out again when a value no
+        /// longer fits, as Mono sizes it when a row is added, before its cells are set.
+        /// </summary>
+        protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
+            {
+                DataGridViewCell cell = Rows[e.RowIndex].Cells[e.ColumnIndex];
+                StrongBox<object> reported = reportedValues.GetOrCreateValue(cell);
+                if (Equals(reported.Value, cell.Value)) return;
+                reported.Value = cell.Value;
+
+                IDataGridViewEditingCell editingCell = cell as IDataGridViewEditingCell;
+                if (null != editingCell && cell.IsInEditMode)
+                    editingCell.PrepareEditingCellForEdit(false);
+
+                DataGridViewAutoSizeColumnMode sizeMode = cell.OwningColumn.InheritedAutoSizeMode;
+                if (sizeMode > DataGridViewAutoSizeColumnMode.ColumnHeader && sizeMode < DataGridViewAutoSizeColumnMode.Fill &&
+                    cell.PreferredSize.Width > cell.OwningColumn.Width)
+                    PerformLayout();
+            }
+            base.OnCellValueChanged(e);
+        }
+
+        /// <summary>
+        /// Mono's combo box editing control raises no dirty-state change when an item is chosen, so
+        /// the choice is committed at once, as a clicked check box is.
+        /// </summary>
+        protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
+        {
+            base.OnEditingControlShowing(e);
+            ComboBox comboBox = e.Control as ComboBox;
+            if (null != comboBox)
+            {
+                // The grid reuses one editing control, so the handler is removed before it is added.
+                comboBox.SelectionChangeCommitted -= OnComboBoxChoice;
+                comboBox.SelectionChangeCommitted += OnComboBoxChoice;
+            }
+        }
+
+        private void OnComboBoxChoice(object sender, EventArgs e)
+        {
+            CommitEdit(DataGridViewDataErrorContexts.Commit);
         }
 
         private void OnRowCellsChanged(object sender, CollectionChangeEventArgs e)

@@ -48,9 +48,6 @@ namespace TorvaZa.SolviTo.FTAManager.View
                     // uncounted activation (quantity 0) is one, as the list it was chosen in shows.
                     row.Cells["colQuantity"].Value = (rehostInfo.PartialQuantity > 0) ? rehostInfo.PartialQuantity : Math.Max(rehostInfo.Quantity, 1);
                 }
-                // Mono sizes the columns to their contents as each row is added, before its cells are
-                // filled; laying the grid out again sizes them to every row.
-                this.gridRehost.PerformLayout();
             }
         }
 

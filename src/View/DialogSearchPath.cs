@@ -631,7 +631,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                     rowToValidate.ErrorText = Strings.SearchPathIsLocalServer;
                     // A local server entry is treated like an error: its row is unticked and
                     // locked.
-                    if (!Equals(cell.Value, false)) cell.Value = false;
+                    cell.Value = false;
                     cell.ReadOnly = true;
                 }
                 else
@@ -652,7 +652,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 rowToValidate.ErrorText = ErrorTextForValidationError(error);
 
                 // Deselect it and disallow toggling
-                if (!Equals(cell.Value, false)) cell.Value = false;
+                cell.Value = false;
                 cell.ReadOnly = true;
             }
         }
@@ -690,7 +690,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                     // with matches at rows 1, 4 and 6, rows 4 and 6 both cite the paths of rows 1
                     // and 4.
                     row.ErrorText = string.Format(Strings.SearchPathIsDuplicate, GetPathForRow(foundIndicies[0]), GetPathForRow(foundIndicies[1]));
-                    if (!Equals(cell.Value, false)) cell.Value = false;
+                    cell.Value = false;
                     cell.ReadOnly = true;
                 }
             }

@@ -113,9 +113,6 @@ public class PageRehostEndNoInternet : PageBaseStepper
                 if(!String.IsNullOrEmpty(ri.Error))
                     row.ErrorText = ri.Error;
             }
-            // Mono sizes the columns to their contents as each row is added, before its cells are
-            // filled; laying the grid out again sizes them to every row.
-            gridRehost.PerformLayout();
         }
 
         

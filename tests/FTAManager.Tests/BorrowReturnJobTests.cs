@@ -24,13 +24,16 @@ namespace FTAManager.Tests
         {
             using (ProgramHarness program = new ProgramHarness())
             {
-                program.Scratch.Containers(Containers);
+                program.Scratch.Containers(Containers + "<Container serial=\"3-3000003\" type=\"CodeMeterComputer\" description=\"Laptop\" />");
                 program.RefreshFeatures();
 
                 program.Navigate(PageID.BorrowActivations);
                 PageBorrowSelect select = program.Page<PageBorrowSelect>();
                 DataGridView borrowGrid = program.Grid(select, "gridSelect");
                 Assert.Equal(new[] { "cad" }, program.Column(borrowGrid, "colActivation"));
+                // The destination shows its name while it is chosen too.
+                string chosen = program.Run(() => { borrowGrid.CurrentCell = borrowGrid.Rows[0].Cells["colDestination"]; return borrowGrid.EditingControl.Text; });
+                Assert.Equal(program.Column(borrowGrid, "colDestination").Single(), chosen);
                 program.SetCells(borrowGrid, "colSelect", true);
                 program.Next(select);
 

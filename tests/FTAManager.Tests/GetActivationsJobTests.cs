@@ -67,28 +67,29 @@ namespace FTAManager.Tests
                 string dataFolder = Path.Combine(program.Scratch.Folder, "stick");
                 Directory.CreateDirectory(dataFolder);
 
-                // Initiate: the data file gets the bindings ticked, here the dongle.
+                // Initiate: the data file gets the bindings ticked, the dongle from the start and
+                // this computer by a click, which Mono toggles only in the cell's editing value.
                 program.Navigate(PageID.GetNewActivations);
                 PageChooseInternetNearPhase choose = program.Page<PageChooseInternetNearPhase>();
-                program.Check(choose, "radioButtonPhaseInitiate");
-                program.Next(choose);
-                PageGetDataFile getDataFile = program.Page<PageGetDataFile>();
-                program.SetText(getDataFile, "textBoxFileLocation", dataFolder);
-                program.SetText(getDataFile, "textBoxFileName", "request");
-                program.Next(getDataFile);
-                Assert.Equal(PageID.GetNewActivationStepGetBindings, program.Leaf);
-                PageGetBindings getBindings = program.Page<PageGetBindings>();
-                // Ticked by a click, which Mono toggles only in the cell's editing value.
+                PageGetBindings getBindings = StartDataFile(program, choose, dataFolder, "request");
                 DataGridView bindings = program.Grid(getBindings, "dataGridBindings");
-                int stick = Array.IndexOf(program.Column(bindings, "colBinding"), "3-1000001");
-                program.Run(() => bindings.CurrentCell = bindings.Rows[stick].Cells["colSelected"]);
-                program.End(program.ClickCell(bindings, stick, "colSelected"));
+                int host = Array.IndexOf(program.Column(bindings, "colBinding"), Scratch.ThisHost);
+                program.Run(() => bindings.CurrentCell = bindings.Rows[host].Cells["colSelected"]);
+                program.End(program.ClickCell(bindings, host, "colSelected"));
                 program.Next(getBindings);
                 Assert.Equal(PageID.GetNewActivationStepCreateDataFile, program.Leaf);
 
                 string written = File.ReadAllText(Path.Combine(dataFolder, "request.xml"));
                 Assert.Contains("hostId=\"3-1000001\"", written);
                 Assert.Contains("transferRequest=", written);
+                Assert.Contains("hostId=\"" + Scratch.ThisHost + "\"", written);
+
+                // Again: both rows are still ticked when the grid is left, as a click on Next leaves it.
+                program.Next(program.LeafPage);
+                StartDataFile(program, choose, dataFolder, "again");
+                program.Run(() => bindings.EndEdit());
+                program.Next(getBindings);
+                Assert.Contains("hostId=\"" + Scratch.ThisHost + "\"", File.ReadAllText(Path.Combine(dataFolder, "again.xml")));
 
                 // Complete: the activations downloaded for this computer are moved into its folder.
                 string downloads = Path.Combine(program.Scratch.Folder, "downloads");
@@ -116,6 +117,19 @@ namespace FTAManager.Tests
                 Assert.True(File.Exists(Path.Combine(downloads, "other.lic")));
                 Assert.Equal(0, program.Run(() => program.Grid(program.Page<PageCopyFilesConfirmation>(), "dataGridFiles").Rows.Count));
             }
+        }
+
+        /// <summary>Starts a data file of the given name and goes on to the bindings.</summary>
+        private static PageGetBindings StartDataFile(ProgramHarness program, PageChooseInternetNearPhase choose, string folder, string name)
+        {
+            program.Check(choose, "radioButtonPhaseInitiate");
+            program.Next(choose);
+            PageGetDataFile getDataFile = program.Page<PageGetDataFile>();
+            program.SetText(getDataFile, "textBoxFileLocation", folder);
+            program.SetText(getDataFile, "textBoxFileName", name);
+            program.Next(getDataFile);
+            Assert.Equal(PageID.GetNewActivationStepGetBindings, program.Leaf);
+            return program.Page<PageGetBindings>();
         }
     }
 }

@@ -33,13 +33,23 @@ namespace FTAManager.Tests
                 PageBase select = program.LeafPage;
                 DataGridView grid = program.Grid(select, "gridSelect");
 
-                // The counted activation's quantity is chosen in its combo box, which ticks the row.
+                // Entering and leaving the counted activation's quantity ticks nothing; choosing a
+                // quantity in its list, as a click there does, ticks the row at once.
                 program.Run(() =>
                 {
                     grid.CurrentCell = grid.Rows[1].Cells["colQuantityToRehost"];
-                    ((ComboBox)grid.EditingControl).SelectedItem = "2";
                     grid.CurrentCell = grid.Rows[1].Cells["colProductForRehost"];
                 });
+                Assert.NotEqual("True", program.Column(grid, "colSelectForRehost")[1]);
+                program.Run(() =>
+                {
+                    grid.CurrentCell = grid.Rows[1].Cells["colQuantityToRehost"];
+                    ComboBox quantity = (ComboBox)grid.EditingControl;
+                    quantity.SelectedItem = "2";
+                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                                    .Invoke(quantity, new object[] { EventArgs.Empty });
+                });
+                Assert.Equal("True", program.Column(grid, "colSelectForRehost")[1]);
                 program.SetCells(grid, "colSelectForRehost", true, r => r.Index == 0);
 
                 Assert.Equal(new[] { "SN1 1", "SN2 2" }, program.Next(select, () => Confirm(program)));
