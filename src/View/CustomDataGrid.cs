@@ -186,7 +186,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
         /// <summary>
         /// Mono's combo box editing control raises no dirty-state change when an item is chosen, so
-        /// the choice is committed at once, as a clicked check box is.
+        /// the choice is committed at once, as a clicked check box is. Bound to a data source, it
+        /// opens on its first item, so it is set to the cell's value.
         /// </summary>
         protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
         {
@@ -194,6 +195,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
             ComboBox comboBox = e.Control as ComboBox;
             if (null != comboBox)
             {
+                int shown = comboBox.FindStringExact(Convert.ToString(CurrentCell.FormattedValue));
+                if (shown >= 0)
+                    comboBox.SelectedIndex = shown;
                 // The grid reuses one editing control, so the handler is removed before it is added.
                 comboBox.SelectionChangeCommitted -= OnComboBoxChoice;
                 comboBox.SelectionChangeCommitted += OnComboBoxChoice;

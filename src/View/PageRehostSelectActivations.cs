@@ -163,9 +163,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 : avail;
 
             var list = Enumerable.Range(myConnectionType != ConnectionType.NoInternet && myConnectionType != ConnectionType.InternetOnAnotherComputer && !isNotChangeable ? 1 : avail, maxRange).ToList().ConvertAll<string>(delegate(int i) { return i.ToString(); });
-            // Items, not a DataSource: under Mono a bound cell's editing combo box opens on its
-            // first item and moves the current cell to the first row.
-            combo.Items.AddRange(list.ToArray());
+            combo.DataSource = list;
             combo.Value = avail.ToString();
 
             // With a single choice the dropdown is hidden and the row deemphasized.
