@@ -118,11 +118,17 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
         /// <param name="args">Additional data to associate with the notification.</param>
         public static void PostNotification(object sender, string notificationName, NotificationEventArgs args)
         {
-            if (notificationDictionary.ContainsKey(notificationName))
+            // The observers are read under the lock that guards their changes, and run outside it.
+            Action<object, NotificationEventArgs> observers;
+            lock (notificationDictionary)
+            {
+                notificationDictionary.TryGetValue(notificationName, out observers);
+            }
+            if (null != observers)
             {
                 // Observers run synchronously on the posting thread in subscription order. An
                 // exception in one stops the rest and reaches the poster.
-                notificationDictionary[notificationName].Invoke(sender, args);
+                observers.Invoke(sender, args);
             }
             else
             {

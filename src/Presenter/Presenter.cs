@@ -1924,11 +1924,11 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
 
                     // Following to resolve a valid filename containing a '.' in the file name,
                     // we scan for the slash, if not found then we're done, let the full path add rule.
-                    if (-1 != positionOfDotExtension)
+                    if ((-1 != positionOfDotExtension) && (positionOfDotExtension > positionOfLastSlash))
                     {
-                        // A dot anywhere in the path is treated as a file name and cut back to the
-                        // last backslash. A folder whose name contains a dot is cut the same way,
-                        // and with no backslash at all Substring throws, which the catch turns
+                        // A dot after the last backslash is taken for a file name, which is cut
+                        // back to the last backslash; a dot in a folder's name keeps the whole
+                        // path. With no backslash at all Substring throws, which the catch turns
                         // into keeping the whole path.
                         newBindingPath = path.Substring(0, path.LastIndexOf(@"\"));
                     }
@@ -2329,7 +2329,7 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
                         var source = cmFeature.Source as BindingCmBase;
                         // CodeMeter features can be borrowed only into a customer container, or
                         // into a product container at version 4.10 or later.
-                        if ((cmFeature.Source.AsCodeMeter.BindingType == BindingTypeCode.CustomerContainer) ||
+                        if (((cmFeature.Source != null) && (cmFeature.Source.AsCodeMeter.BindingType == BindingTypeCode.CustomerContainer)) ||
                             ((source != null) && (source.BindingType == BindingTypeCode.ProductContainer) &&
                              ((source.BoxInfo.MajorVersion > 4) || ((source.BoxInfo.MajorVersion == 4) && (source.BoxInfo.MinorVersion >= 10)))))
                         {
@@ -2360,10 +2360,9 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
         {
             view.SetBorrowedFeatures(borrowedFeatures);
             
-            // The return list is not ended here; OnRefreshFeatureListBegin began updates on all
-            // three lists.
             featureListOnBorrowPage.EndUpdates();           // Clears all heldback entries at this point.
             featureListOnFindAvailablePage.EndUpdates();           // Clears all heldback entries at this point.
+            featureListOnReturnPage.EndUpdates();           // Clears all heldback entries at this point.
 
             view.SetRefreshFeaturesEnabled(true);
             NotificationCenter.PostNotification(this, "FeatureListRefreshEnd");

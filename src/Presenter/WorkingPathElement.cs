@@ -36,6 +36,8 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
         /// <param name="text">AlternateText</param>
         private void PopulateAlternativeText(string text)
         {
+            // The names of an earlier Text no longer apply.
+            alternateText.Clear();
             // A failed lookup must not stop the Text setter, so every error is caught here.
             try
             {
@@ -58,8 +60,6 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
                     // convert each to string and add to existing entries.
                     foreach (IPAddress address in addresses)
                     {
-                        // Addresses are appended to whatever entries are already in the list, so
-                        // setting Text again can leave stale entries behind.
                         alternateText.Add(address.ToString());
                     }
                 }
@@ -67,8 +67,7 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
             // Either the name resolution failed or the IPAddress.ToString() failed on one of the addresses.
             catch (Exception)
             {
-                // Any failure wipes all alternates, including ones from earlier values, so
-                // matching falls back to the plain text only.
+                // Any failure wipes all alternates, so matching falls back to the plain text only.
                 alternateText.Clear();
             }
         }
