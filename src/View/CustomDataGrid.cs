@@ -38,8 +38,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
         private static Color DisabledRowBackColor = Color.LightGray;
 
         /// <summary>
-        /// Deemphasized and Normal set only the fore colour while Disabled sets only the back
-        /// colour, so moving from Disabled back to Normal leaves the grey background in place.
+        /// Deemphasized sets only the fore colour and Disabled only the back colour; Normal resets
+        /// both.
         /// </summary>
         public static void SetRowState(DataGridViewRow row, RowState state)
         {
@@ -53,6 +53,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                     break;
                 default:
                     row.DefaultCellStyle.ForeColor = NormalRowForeColor;
+                    row.DefaultCellStyle.BackColor = Color.Empty;
                     break;
             }
         }
@@ -128,13 +129,10 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
         protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
         {
-            // When multi-select is off, or a checkbox column is already chosen, the method returns
-            // before base.OnColumnAdded, so ColumnAdded handlers do not run for those columns.
-            if (!checkboxMultiSelectEnable) return;
-            if (checkboxColumn != null) return;
-            // Only an exact DataGridViewCheckBoxCell cell type qualifies; subclasses of it are not
-            // matched.
-            if (typeof(DataGridViewCheckBoxCell) == e.Column.CellType)
+            // With multi-select on, the first column whose cell type is exactly
+            // DataGridViewCheckBoxCell (not a subclass) becomes the checkbox column.
+            if (checkboxMultiSelectEnable && checkboxColumn == null &&
+                typeof(DataGridViewCheckBoxCell) == e.Column.CellType)
             {
                 checkboxColumn = e.Column;
             }
@@ -297,10 +295,11 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 foreach (DataGridViewCell selectedCell in formerlySelectedCells)
                 {
                     selectedCell.Selected = true;
-                    if (typeof(DataGridViewCheckBoxCell) == selectedCell.GetType())
+                    if (typeof(DataGridViewCheckBoxCell) == selectedCell.GetType() && selectedCell.ColumnIndex == e.ColumnIndex)
                     {
-                        // Read-only checkbox cells keep their value; the selection is restored on
-                        // every remembered cell whatever its type.
+                        // Only the clicked column's checkbox cells take its value, and read-only
+                        // ones keep theirs; the selection is restored on every remembered cell
+                        // whatever its type.
                         if (!selectedCell.ReadOnly)
                             selectedCell.Value = beingChecked;
                     }
@@ -440,7 +439,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
         {
             // Images are read from embedded resources under the View namespace; an unknown name
             // gives a null stream and the Bitmap constructor throws, which OnCellPainting catches.
-            Bitmap img = new Bitmap(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(string.Format("TorvaZa.SolviTo.FTAManager.View.{0}", imageName)));
+            using System.IO.Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(string.Format("TorvaZa.SolviTo.FTAManager.View.{0}", imageName));
+            using Bitmap img = new Bitmap(stream);
             // Fixing the resolution at 96 DPI makes the image draw at its pixel size rather than
             // being scaled by its stored DPI.
             img.SetResolution(96, 96);

@@ -876,7 +876,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                     {
                         // Each entry is used only if both indices fall inside the grid, so an
                         // index outside the grid cannot throw here.
-                        if (row.Count > 1 && row[0] > 0 && row[0] < dataGridViewPaths.Rows.Count && row[1] > 0 && row[1] < dataGridViewPaths.Rows.Count)
+                        if (row.Count > 1 && row[0] >= 0 && row[0] < dataGridViewPaths.Rows.Count && row[1] >= 0 && row[1] < dataGridViewPaths.Rows.Count)
                         {
                             dataGridViewPaths.Rows[row[0]].ErrorText = string.Format(Strings.SearchPathIsDuplicate, GetPathForRow(row[0]), GetPathForRow(row[1]));
                         }

@@ -221,7 +221,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
         private void buttonImport_Click(object sender, EventArgs e)
         {
-            OpenFileDialog openDialog = new OpenFileDialog();
+            using OpenFileDialog openDialog = new OpenFileDialog();
             openDialog.Multiselect = false;
             openDialog.FileName = Strings.DefaultTransportFileName;
             openDialog.InitialDirectory = this.actionHandler.GetDefaultDataFileLocation();

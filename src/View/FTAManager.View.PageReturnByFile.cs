@@ -430,7 +430,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 // The name of the written receipt file is read only after a successful call, so
                 // the message names the new file.
                 label3.Text = String.Format(Strings.ReturnByFileImportSuccessful, actionHandler.OnGetTransportFile());
-                label2.Text = Strings.ReturnByFileImportCreateDefaultBottomLabel;
+                label2.Text = Strings.ReturnByFileImportUpdateCreateReceiptDefaultBottomLabel;
 
                 return true;
             }

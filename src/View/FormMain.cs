@@ -80,10 +80,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
                     // device has been changed, reset advanced page
                     // some sn tools will handle messages advanced page, make it async
                     DeviceChangeDelegate d = new DeviceChangeDelegate(PostDeviceChangeNotification);
-                    // The notification runs on a thread-pool thread, and EndInvoke blocks the UI
-                    // thread until it finishes. Handlers therefore run off the UI thread.
-                    IAsyncResult r = d.BeginInvoke(null, "");
-                    d.EndInvoke(r);
+                    // The notification is posted to the UI thread and runs once this message is
+                    // handled, so its handlers run on the UI thread without blocking it.
+                    BeginInvoke(d);
                 }
             }
 
@@ -124,7 +123,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
         private void linkLabelAbout_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            DialogAbout d = new DialogAbout(this.actionHandler);
+            using DialogAbout d = new DialogAbout(this.actionHandler);
             // The dialog is modal and owned by this form.
             d.ShowDialog(this);
         }

@@ -22,24 +22,22 @@ namespace TorvaZa.SolviTo.FTAManager.View
         #region Helper methods
         private void UpdateCountsAndExpirationDate(DataGridViewRow row, FeatureInfo feature)
         {
-            // Not-served and node-locked features return before the expiry column is set.
-            // InsertAtIndex sets that column itself so new rows always have it.
+            // Not-served and node-locked features show no counts; every feature gets its expiry.
             if (feature.IsNotServed)
             {
                 row.Cells["colTotal"].Value = Strings.NotApplicableAbbr;
                 row.Cells["colInUse"].Value = Strings.NotApplicableAbbr;
-                return;
             }
-
-            if (feature.IsNodeLocked)
+            else if (feature.IsNodeLocked)
             {
                 row.Cells["colTotal"].Value = Strings.NotApplicableAbbr;
                 row.Cells["colInUse"].Value = Strings.NotApplicableAbbr;
-                return;
             }
-
-            row.Cells["colTotal"].Value = feature.AvailableCount.ToString();
-            row.Cells["colInUse"].Value = feature.TotalUseCount.ToString();
+            else
+            {
+                row.Cells["colTotal"].Value = feature.AvailableCount.ToString();
+                row.Cells["colInUse"].Value = feature.TotalUseCount.ToString();
+            }
 
             if (feature.ExpiryDate != null)
             {

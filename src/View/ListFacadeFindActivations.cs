@@ -127,27 +127,23 @@ namespace TorvaZa.SolviTo.FTAManager.View
             }
             else
             {
-                if (feature.StartDate != null)
+                // A start date later than now marks the row as not yet started; otherwise a
+                // CodeMeter licence in underrun is greyed, with or without a start date.
+                if (feature.StartDate != null && feature.StartDate.Value > System.DateTime.Now)
                 {
                     DateTime date = feature.StartDate.Value;
-
-                    // A start date later than now marks the row as not yet started; the underrun
-                    // check is reached only when the start date is present and already past.
-                    if (date > System.DateTime.Now)
+                    CustomDataGrid.SetRowState(grid.Rows[index], CustomDataGrid.RowState.Deemphasized);
+                    grid.Rows[index].ErrorText = string.Format(Strings.NotYetStartedWarning, date.ToLongDateString());
+                }
+                else if (feature.UnderlyingTechnology == FeatureInfo.Technology.CodeMeter)
+                {
+                    FeatureInfoCm f = feature as FeatureInfoCm;
+                    if (f != null && f.Underrun)
                     {
                         CustomDataGrid.SetRowState(grid.Rows[index], CustomDataGrid.RowState.Deemphasized);
-                        grid.Rows[index].ErrorText = string.Format(Strings.NotYetStartedWarning, date.ToLongDateString());
-                    }
-                    else if (feature.UnderlyingTechnology == FeatureInfo.Technology.CodeMeter)
-                    {
-                        FeatureInfoCm f = feature as FeatureInfoCm;
-                        if (f != null && f.Underrun)
-                        {
-                            CustomDataGrid.SetRowState(grid.Rows[index], CustomDataGrid.RowState.Deemphasized);
-                            // UnderrunCount is placed into the localized message as its first
-                            // format argument.
-                            grid.Rows[index].ErrorText = string.Format(Strings.CMLicenseUnderrunError, f.UnderrunCount);
-                        }
+                        // UnderrunCount is placed into the localized message as its first
+                        // format argument.
+                        grid.Rows[index].ErrorText = string.Format(Strings.CMLicenseUnderrunError, f.UnderrunCount);
                     }
                 }
             }

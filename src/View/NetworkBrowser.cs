@@ -65,7 +65,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             public uint ulFlags;
             [MarshalAs(UnmanagedType.FunctionPtr)]
             public BrowseCallbackProc lpfn;
-            public int lParam;
+            public IntPtr lParam;
             public int iImage;
         }
 
@@ -109,8 +109,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
             BROWSEINFO bi = new BROWSEINFO();
             bi.hwndOwner = parent.Handle;
             bi.pidlRoot = System.IntPtr.Zero;
-            // The shell writes the chosen display name here; 256 bytes fit 128 UTF-16 characters.
-            bi.pszDisplayName = Marshal.AllocHGlobal(256);
+            // The shell writes the chosen display name here, up to MAX_PATH (260) UTF-16 characters.
+            bi.pszDisplayName = Marshal.AllocHGlobal(260 * 2);
             // A leading null makes the name read back as empty when the dialog is cancelled.
             Marshal.WriteInt16(bi.pszDisplayName, 0);
 
@@ -120,7 +120,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             // The lpfn element is a pointer to the callback function that manages messages 
             // that pass between the folder dialog box and the application.
             bi.lpfn = OnBrowseEvent;
-            bi.lParam = 0;
+            bi.lParam = IntPtr.Zero;
             bi.iImage = 0;
 
             IntPtr pWal = IntPtr.Zero;

@@ -121,7 +121,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                     row.Cells["colActivation"].Value = feature.FeatureName;
                     row.Cells["colVersion"].Value = feature.Version;
                     row.Cells["colTotal"].Value = feature.AvailableCount;
-                    row.Cells["colSource"].Value = feature.Source.LocationIdentifier;
+                    row.Cells["colSource"].Value = (feature.Source != null) ? feature.Source.LocationIdentifier : string.Empty;
                     row.Cells["colInUse"].Value = feature.TotalUseCount;
                     row.Cells["colExpires"].Value = feature.ExpiryDate;
 

@@ -116,11 +116,6 @@ namespace TorvaZa.SolviTo.FTAManager.View
 			radioButtonDays.Enabled = enableDays;
 			textBoxDays.Enabled = enableDays;
 
-			if (enableDays)
-				radioButtonCalendar.Checked = true;
-			else
-				radioButtonHours.Checked = true;
-
 			// Option 3: hours
 			if (maxBorrowHours >= 8)
 			{
@@ -133,6 +128,11 @@ namespace TorvaZa.SolviTo.FTAManager.View
 				textBoxHours.Text = maxBorrowHours.ToString();
 			}
 
+			// The option is chosen after the texts are set, as setting a text checks its option.
+			if (enableDays)
+				radioButtonCalendar.Checked = true;
+			else
+				radioButtonHours.Checked = true;
 
 			// This runs the form's own validation, not ValidateData; the checks here run from the
 			// CheckedChanged and TextChanged handlers fired by the assignments above.

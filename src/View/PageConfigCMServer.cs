@@ -142,10 +142,10 @@ namespace TorvaZa.SolviTo.FTAManager.View
             // (the Apply button reads as disabled under Mono while a prompt is open)
             if (forceRead || (isNetworkServer == chkboxRunNetworkServer.Checked && isFavorCM == chkboxFavorCM.Checked))
             {
-                // In the chained assignment the check box is set first, raising CheckedChanged,
-                // and the field second.
-                isNetworkServer = chkboxRunNetworkServer.Checked = AppPreference.SharedInstance.RunCMNetworkServer;
-                isFavorCM = chkboxFavorCM.Checked = AppPreference.SharedInstance.FavorCM;
+                // In the chained assignment the field is set first, so the CheckedChanged that the
+                // check box raises finds no change to apply.
+                chkboxRunNetworkServer.Checked = isNetworkServer = AppPreference.SharedInstance.RunCMNetworkServer;
+                chkboxFavorCM.Checked = isFavorCM = AppPreference.SharedInstance.FavorCM;
             }
         }
         #endregion

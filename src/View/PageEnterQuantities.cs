@@ -830,6 +830,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
         }
         private void driveDestinationWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // A failed scan has no result; the drives found before are kept.
+            if (e.Error != null) return;
             var result = e.Result as List<BindingDestination>;
             // The whole list is replaced in one assignment. A reader sees either the old list or
             // the new one, never a partly built list.

@@ -302,12 +302,12 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
             if(colName == "colActInUse")
             {
-                DialogInUseDetail dlg = new DialogInUseDetail(actionHandler, feature);
+                using DialogInUseDetail dlg = new DialogInUseDetail(actionHandler, feature);
                 dlg.ShowDialog(this);
             }
             else if(colName == "colActBorrowed")
             {
-                DialogBorrowDetail dlg = new DialogBorrowDetail(actionHandler, feature);
+                using DialogBorrowDetail dlg = new DialogBorrowDetail(actionHandler, feature);
                 dlg.ShowDialog(this);
             }
         }

@@ -258,7 +258,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 // shown.
                 UpdateBindingNames();
                 BindingCollection collection = actionHandler.OnReadDataFile(false);
-                DialogBindingCollection dialogBindingCollection = new DialogBindingCollection(actionHandler.OnGetDataFileSpec(), collection);
+                using DialogBindingCollection dialogBindingCollection = new DialogBindingCollection(actionHandler.OnGetDataFileSpec(), collection);
                 dialogBindingCollection.ShowDialog();
             }
             catch (TransportFileException ex)

@@ -91,10 +91,10 @@ namespace TorvaZa.SolviTo.FTAManager.View
 			get 
 			{
 				// Because of short-circuiting, StoreDataFilePathAndName runs only when both boxes
-				// are non-empty. Each read of this property stores the path and name in the
-				// handler, and shows an error box when Path.Combine rejects them.
-				bool enable = !string.IsNullOrEmpty(textBoxFileLocation.Text) &&
-							  !string.IsNullOrEmpty(textBoxFileName.Text) &&
+				// hold more than white space. Each read of this property stores the path and name
+				// in the handler, and shows an error box when Path.Combine rejects them.
+				bool enable = !string.IsNullOrWhiteSpace(textBoxFileLocation.Text) &&
+							  !string.IsNullOrWhiteSpace(textBoxFileName.Text) &&
 							  StoreDataFilePathAndName();
                 if (enable)
                     enable = IsNextStepEnabledByPageContext(pageContext); 
@@ -315,7 +315,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
 		private void buttonBrowse_Click(object sender, EventArgs e)
 		{
-			FolderBrowserDialog browserDialog = new FolderBrowserDialog();
+			using FolderBrowserDialog browserDialog = new FolderBrowserDialog();
 			browserDialog.RootFolder = Environment.SpecialFolder.Desktop;
 			// The dialog opens at the folder currently typed, if it exists.
 			browserDialog.SelectedPath = textBoxFileLocation.Text;

@@ -120,7 +120,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
         private void buttonBrowse_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+            using FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
             folderBrowserDialog.ShowNewFolderButton = false;
             folderBrowserDialog.RootFolder = Environment.SpecialFolder.Desktop;
             folderBrowserDialog.SelectedPath = textBoxFileLocation.Text;

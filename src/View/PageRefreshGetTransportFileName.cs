@@ -149,11 +149,12 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
 		private void buttonBrowse_Click(object sender, EventArgs e)
 		{
-			OpenFileDialog fileDialog = new OpenFileDialog();
+			using OpenFileDialog fileDialog = new OpenFileDialog();
 			fileDialog.CheckFileExists = false;		// create the file if it doesn't already exist
 			fileDialog.Multiselect = false;
 			// GetFileName and GetDirectoryName throw on a path with invalid characters. In that
-			// case the dialog starts from the handler's stored path instead.
+			// case the dialog starts from the default data file, as the handler's stored path is
+			// the same text.
 			try
 			{
 				fileDialog.FileName = System.IO.Path.GetFileName(this.textBoxFileLocation.Text);
@@ -162,8 +163,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
 			catch (Exception ex)
 			{
 				Tracer.TraceVerbose(ex.Message);
-				fileDialog.FileName = System.IO.Path.GetFileName(this.actionHandler.OnGetTransportFile());
-				fileDialog.InitialDirectory = System.IO.Path.GetDirectoryName(this.actionHandler.OnGetTransportFile());
+				fileDialog.FileName = Strings.DefaultTransportFileName;
+				fileDialog.InitialDirectory = this.actionHandler.GetDefaultDataFileLocation();
 			}
 
 			fileDialog.DefaultExt = "xml";

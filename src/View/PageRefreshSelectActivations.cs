@@ -385,7 +385,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
         private void buttonImport_Click( object sender, EventArgs e )
         {
-            var openFileDialog = new OpenFileDialog();
+            using var openFileDialog = new OpenFileDialog();
 
             openFileDialog.Multiselect = false;
             openFileDialog.FileName = Strings.DefaultTransportFileName;

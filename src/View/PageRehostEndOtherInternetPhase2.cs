@@ -69,9 +69,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 ProductVersion = result.ProductVersion
             }))
             {
-                // A group always has at least one element, so this is never null. Only the first
-                // result's name and error text appear for the group.
-                var result = resultGroup.FirstOrDefault();
+                // A group always has at least one element, so this is never null. The group shows
+                // its first failed result, or its first result when none failed.
+                var result = resultGroup.FirstOrDefault(r => !string.IsNullOrEmpty(r.ErrorText)) ?? resultGroup.First();
                 var rowIndex = gridRehost.Rows.Add();
                 var row = gridRehost.Rows[rowIndex];
                 row.Cells["colProductName"].Value = result.ProductName;

@@ -162,14 +162,14 @@ namespace TorvaZa.SolviTo.FTAManager.View
         //--------------------------------------------------------------------------
         private void buttonBrowse_Click(object sender, EventArgs e)
         {
-            OpenFileDialog ofd = new OpenFileDialog();
+            using OpenFileDialog ofd = new OpenFileDialog();
             // A file name that does not exist yet can still be chosen.
             ofd.CheckFileExists = false;
             ofd.Multiselect = false;
             try
             {
                 // Text typed into the box can make the Path calls throw, so the dialog then starts
-                // from the path the handler holds.
+                // from the default data file (the handler holds the same text).
                 ofd.FileName = Path.GetFileName(textBoxFileLocation.Text);
                 ofd.InitialDirectory = Path.GetDirectoryName(textBoxFileLocation.Text);
             }
@@ -177,8 +177,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
             {
                 Tracer.TraceVerbose(ex.Message);
 
-                ofd.FileName = Path.GetFileName(actionHandler.OnGetTransportFile());
-                ofd.InitialDirectory = Path.GetDirectoryName(actionHandler.OnGetTransportFile());
+                ofd.FileName = Strings.DefaultTransportFileName;
+                ofd.InitialDirectory = actionHandler.GetDefaultDataFileLocation();
             }
             // With AddExtension and DefaultExt set, a typed name without an extension gets ".xml"
             // added. For example, "rehost" becomes "rehost.xml".

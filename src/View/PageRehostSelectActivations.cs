@@ -301,7 +301,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
                 // Confirmation covers only activation rows. Cancelling moves nothing and keeps the
                 // page.
-                Form dlg = new DialogConfirmRehost(selectForRehost, msg);
+                using Form dlg = new DialogConfirmRehost(selectForRehost, msg);
                 if (DialogResult.OK != dlg.ShowDialog(this))
                     return false;
             }
@@ -541,7 +541,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
         /// </summary>
         private void buttonImport_Click(object sender, EventArgs e)
         {
-            OpenFileDialog ofd = new OpenFileDialog();
+            using OpenFileDialog ofd = new OpenFileDialog();
             ofd.Multiselect = false;
             ofd.FileName = Strings.DefaultTransportFileName;
             ofd.InitialDirectory = actionHandler.GetDefaultDataFileLocation();

@@ -85,14 +85,14 @@ namespace TorvaZa.SolviTo.FTAManager.View
 		void CopyToClipboard (string bindingText)
 		{
 			// Here, the copying logic just removes the hardcoded prefixes. 
-			if ((bindingText.ToUpper()).StartsWith(DiskPrefix))
+			if ((bindingText.ToUpperInvariant()).StartsWith(DiskPrefix))
 			{
 				// The prefix test ignores case, but the rest keeps its casing. For example,
 				// "disk_serial_num=Ab12" copies "Ab12". At most one prefix is removed, and text
 				// with neither prefix is copied unchanged.
 				bindingText = bindingText.Substring(DiskPrefix.Length, bindingText.Length - DiskPrefix.Length);
 			}
-			else if ((bindingText.ToUpper()).StartsWith(DonglePrefix))
+			else if ((bindingText.ToUpperInvariant()).StartsWith(DonglePrefix))
 			{
 				bindingText = bindingText.Substring(DonglePrefix.Length, bindingText.Length - DonglePrefix.Length);
 			}

@@ -135,7 +135,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
         {
             // Hyperlink out to the directory only if it got one or more activations downloaded on this machine
             if ((request.success == eActReqSuccess.GotIt) &&
-                request.acknowledgeStatus.Success)
+                (request.acknowledgeStatus == null || request.acknowledgeStatus.Success))
             {
                 if ((request.HostID.AsFlexNet != null) ||
                     !request.HostID.IsLocal)

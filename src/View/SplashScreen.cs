@@ -44,8 +44,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
             splashThread.SetApartmentState(ApartmentState.STA);
             splashThread.Start();
 
-            // Wait for form instance to be created before returning back to caller.
-            SpinWait.SpinUntil(() => splashScreen != null);
+            // Wait for the form and its handle to be created before returning back to caller, so
+            // that a close from another thread is passed to the splash thread.
+            SpinWait.SpinUntil(() => splashScreen != null && splashScreen.IsHandleCreated);
         }
 
         private static void ShowForm()

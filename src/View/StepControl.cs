@@ -162,6 +162,10 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
                 steps.RemoveAt(i);
                 flowLayoutPanelStepButtons.Controls.RemoveAt(i);
+                if (button != null)
+                {
+                    button.Dispose();
+                }
                 
                 // A removed page is disposed here, so pages handed to AddStep are owned by this
                 // control from then on and must not be reused once removed.
@@ -180,6 +184,12 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 // The outer suspend on the button panel batches every button removal and addition
                 // into one layout pass.
                 this.AddStep(page);
+            }
+
+            // With no step left after the active one, Next shows the reset text.
+            if (activeStep + 1 == steps.Count)
+            {
+                this.buttonNext.Text = resetText;
             }
 
             //Resume normal operation
@@ -312,7 +322,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
         /// </summary>
         public override void ActivateChildAtIndex(int index)
         {
-            if (steps.Count < 0) return;
+            if (steps.Count <= 0) return;
 
             // Out-of-range indices are clamped. With 3 steps, 5 becomes 2 and -4 becomes 0.
             if (index >= steps.Count) index = steps.Count - 1;

@@ -69,6 +69,12 @@ namespace FTAManager.Tests
 
                 // Initiate: the chosen activation and its rehost code are written into the file.
                 PageBase fileName = StartDisconnected(program, PageID.Rehost, PageID.RehostDisconnectedStart, "radioButtonInitiateRehost");
+                // A path of spaces names no file: Browse opens on the default data file, on the desktop.
+                program.SetText(fileName, "textBoxFileLocation", "  ");
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+                IAsyncResult browse = program.BeginClick(fileName, "buttonBrowse");
+                program.Click(program.WaitForForm(f => f.Text == "Open"), "Cancel");
+                program.End(browse);
                 program.SetText(fileName, "textBoxFileLocation", transportFile);
                 program.Next(fileName);
                 PageBase select = program.LeafPage;
@@ -103,6 +109,23 @@ namespace FTAManager.Tests
                 TransportFile receipt = Read(transportFile);
                 Assert.Equal("SN1", receipt.Receipts.Single().Details.Single().SerialNumber);
                 Assert.Empty(receipt.ContainerUpdates);
+
+                // Of two updates of the activation, the second cannot be written: its row shows the failure.
+                back = Read(transportFile);
+                foreach (string name in new[] { "cad-again.lic", "" })
+                {
+                    update = new ContainerUpdate(Scratch.ThisHost, "Local", "", "", ContainerUpdateType.Rehost);
+                    update.Data = Encoding.ASCII.GetBytes(Scratch.Feature("cad", Scratch.ThisHost, "SN1", "4") + Environment.NewLine);
+                    update.FileName = name;
+                    update.AddDetail("SN1", "Product cad", "1.0", "1.0", 0u, "0", 0u, 4, null);
+                    back.Add(Dns.GetHostName().ToUpperInvariant(), update);
+                }
+                back.Write();
+                fileName = StartDisconnected(program, PageID.Rehost, PageID.RehostDisconnectedStart, "radioButtonCompleteRehost");
+                program.SetText(fileName, "textBoxFileLocation", transportFile);
+                program.Next(fileName, () => Confirm(program));
+                DataGridView results = program.Grid(program.LeafPage, "gridRehost");
+                Assert.NotEmpty(program.Run(() => results.Rows[0].ErrorText));
             }
         }
 
