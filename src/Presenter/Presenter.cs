@@ -2329,7 +2329,7 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
                         var source = cmFeature.Source as BindingCmBase;
                         // CodeMeter features can be borrowed only into a customer container, or
                         // into a product container at version 4.10 or later.
-                        if (((cmFeature.Source != null) && (cmFeature.Source.AsCodeMeter.BindingType == BindingTypeCode.CustomerContainer)) ||
+                        if (((source != null) && (source.BindingType == BindingTypeCode.CustomerContainer)) ||
                             ((source != null) && (source.BindingType == BindingTypeCode.ProductContainer) &&
                              ((source.BoxInfo.MajorVersion > 4) || ((source.BoxInfo.MajorVersion == 4) && (source.BoxInfo.MinorVersion >= 10)))))
                         {
