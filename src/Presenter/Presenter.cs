@@ -358,14 +358,14 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
             // Features are keyed by lower-cased name, so names that differ only in case count as
             // the same feature.
             Dictionary<string, FeatureInfo> features = new Dictionary<string, FeatureInfo>();
-            List<FeatureInfo> reloadMustBeFirstFeatures = new List<FeatureInfo>();
+            List<FeatureInfo> cmFeatures = new List<FeatureInfo>();
 
             foreach (FeatureInfo feature in list)
             {
                 FeatureInfoCm cmFeature = feature as FeatureInfoCm;
                 if (cmFeature != null)
                 {
-                    reloadMustBeFirstFeatures.Add(cmFeature);
+                    cmFeatures.Add(cmFeature);
                     continue;
                 }
 
@@ -389,7 +389,7 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
             featuresToBorrow = new List<FeatureInfo>(features.Values);
             // CodeMeter features skip the de-duplication entirely and always go after the others,
             // in their original order.
-            featuresToBorrow.AddRange(reloadMustBeFirstFeatures);
+            featuresToBorrow.AddRange(cmFeatures);
         }
 
         /// <summary>
