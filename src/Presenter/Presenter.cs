@@ -525,27 +525,27 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
             if (borrowResponseData == null)
                 return Strings.BorrowByFileInvalidUpdate;
 
-            BindingCmBase sourceContainer = featureToBorrow.SelectedDestination.AsCodeMeter as BindingCmBase;
-            if (sourceContainer == null)
+            BindingCmBase destContainer = featureToBorrow.SelectedDestination.AsCodeMeter as BindingCmBase;
+            if (destContainer == null)
                 return Strings.BorrowByFileInvalidDestination;
             
-            ContainerUpdate destUpdate = new ContainerUpdate(sourceContainer.HostID, sourceContainer.BindingTypeString, sourceContainer.Name, sourceContainer.UnformattedDescription, ContainerUpdateType.LICENSE_TRANSFER);
+            ContainerUpdate destUpdate = new ContainerUpdate(destContainer.HostID, destContainer.BindingTypeString, destContainer.Name, destContainer.UnformattedDescription, ContainerUpdateType.LICENSE_TRANSFER);
             destUpdate.BorrowData = borrowResponseData;
             destUpdate.BorrowSourceComputerName = Dns.GetHostName().ToUpperInvariant();
             destUpdate.AddDetail(featureToBorrow.SerialNumber, featureToBorrow.ProductName, featureToBorrow.Version, featureToBorrow.ProductVersion, 0, null, 0, 1, null);
             // Two updates are written. One is filed under the destination computer and carries the
             // borrow response. The other, below, is filed under the source computer and names the
             // destination, so each side can later find its own half.
-            transporter.Add(sourceContainer.ComputerName, destUpdate);
+            transporter.Add(destContainer.ComputerName, destUpdate);
 
-            BindingCmBase destContainer = featureToBorrow.Source.AsCodeMeter as BindingCmBase;
-            if (destContainer == null)
+            BindingCmBase sourceContainer = featureToBorrow.Source.AsCodeMeter as BindingCmBase;
+            if (sourceContainer == null)
                 return Strings.BorrowByFileInvalidSource;
             
-            ContainerUpdate destContUpdate = new ContainerUpdate(destContainer.HostID, destContainer.BindingTypeString, destContainer.Name, destContainer.UnformattedDescription, ContainerUpdateType.LICENSE_TRANSFER);
-            destContUpdate.SetBorrowDestinationComputerName(dest.ComputerName);
-            destContUpdate.AddDetail(featureToBorrow.SerialNumber, featureToBorrow.ProductName, featureToBorrow.Version, featureToBorrow.ProductVersion, 0, null, 0, 1, null);
-            transporter.Add(destContainer.ComputerName, destContUpdate);
+            ContainerUpdate sourceUpdate = new ContainerUpdate(sourceContainer.HostID, sourceContainer.BindingTypeString, sourceContainer.Name, sourceContainer.UnformattedDescription, ContainerUpdateType.LICENSE_TRANSFER);
+            sourceUpdate.SetBorrowDestinationComputerName(dest.ComputerName);
+            sourceUpdate.AddDetail(featureToBorrow.SerialNumber, featureToBorrow.ProductName, featureToBorrow.Version, featureToBorrow.ProductVersion, 0, null, 0, 1, null);
+            transporter.Add(sourceContainer.ComputerName, sourceUpdate);
 
             // The bindings are removed from the file once the borrow is packaged, and the
             // in-memory imported cache is reset to match.
