@@ -578,14 +578,14 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
             if (containerUpdate == null || containerUpdate.BorrowData == null)
                 return Strings.BorrowByFileInvalidDestination;
 
-            BindingCmBase sourceContainer = containerUpdate.GetBinding(Dns.GetHostName().ToUpperInvariant()) as BindingCmBase;
+            BindingCmBase destContainer = containerUpdate.GetBinding(Dns.GetHostName().ToUpperInvariant()) as BindingCmBase;
 
             errorMessage = model.ImportCmLicenseTransferUpdate(containerUpdate.BorrowData);
 
             if (String.IsNullOrEmpty(errorMessage))
             {
                 // Call API on model to create the receipt which will have the data to return found.
-                byte[] receiptData = model.CreateBorrowReceipt(sourceContainer);
+                byte[] receiptData = model.CreateBorrowReceipt(destContainer);
                 if (receiptData == null)
                     return Strings.BorrowByFileReceiptCreationFailed;
 
