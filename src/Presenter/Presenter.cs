@@ -680,8 +680,7 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
             }
             catch (Exception ex)
             {
-                errorMessage = ex.Message;
-                return errorMessage;
+                return ex.Message;
             }
 
             ContainerUpdate source = GetSourceContainer(transporter);   // returns null if not found
