@@ -23,7 +23,7 @@ namespace TorvaZa.SolviTo.FTAManager.Presenter
 			this.BaseVersion = pathList.BaseVersion;
 			// Element types other than local or server are skipped, so they are lost in the
 			// working copy.
-			foreach (PathElement pathElement in (System.Collections.Generic.List<PathElement>)pathList)
+			foreach (PathElement pathElement in pathList)
 			{
 				if (pathElement is PathElementLocal)
 				{
