@@ -30,20 +30,20 @@ namespace TorvaZa.SolviTo.FTAManager.View
         {
             // clear out the borrow grid for this execution and set the initial labels
             gridBorrow.Rows.Clear();
-            FeatureInfoCm features = actionHandler.OnGetBorrowByFileFeature();
+            FeatureInfoCm feature = actionHandler.OnGetBorrowByFileFeature();
             label3.Text = Strings.ReturnByFileImportCreateDefaultLabel;
             label2.Text = Strings.ReturnByFileImportCreateDefaultBottomLabel;
 
             // display the return file item in the grid
-            if (features != null && features.Source != null && features.SelectedDestination != null)
+            if (feature != null && feature.Source != null && feature.SelectedDestination != null)
             {
                 Int32 index = gridBorrow.Rows.Add();
                 DataGridViewRow row = gridBorrow.Rows[index];
-                row.Cells[colProduct.Name].Value = features.ProductName;
-                row.Cells[colSerial.Name].Value = features.SerialNumber;
-                row.Cells[colVersion.Name].Value = features.Version;
-                row.Cells[colSource.Name].Value = features.Source.LocationIdentifier;
-                row.Cells[colDestination.Name].Value = features.SelectedDestination.LocationIdentifier;
+                row.Cells[colProduct.Name].Value = feature.ProductName;
+                row.Cells[colSerial.Name].Value = feature.SerialNumber;
+                row.Cells[colVersion.Name].Value = feature.Version;
+                row.Cells[colSource.Name].Value = feature.Source.LocationIdentifier;
+                row.Cells[colDestination.Name].Value = feature.SelectedDestination.LocationIdentifier;
             }
             else
             {
@@ -387,20 +387,20 @@ namespace TorvaZa.SolviTo.FTAManager.View
         {
             // clear out the borrow grid for this execution and set the initial labels
             gridBorrow.Rows.Clear();
-            FeatureInfoCm features = actionHandler.OnGetBorrowByFileFeature();
+            FeatureInfoCm feature = actionHandler.OnGetBorrowByFileFeature();
             label3.Text = Strings.ReturnByFileImportCreateDefaultLabel;
             label2.Text = Strings.ReturnByFileImportUpdateCreateReceiptDefaultBottomLabel;
 
             // display the return file item in the grid
-            if (features != null && features.Source != null && features.SelectedDestination != null)
+            if (feature != null && feature.Source != null && feature.SelectedDestination != null)
             {
                 Int32 index = gridBorrow.Rows.Add();
                 DataGridViewRow row = gridBorrow.Rows[index];
-                row.Cells[colProduct.Name].Value = features.ProductName;
-                row.Cells[colSerial.Name].Value = features.SerialNumber;
-                row.Cells[colVersion.Name].Value = features.Version;
-                row.Cells[colSource.Name].Value = features.Source.LocationIdentifier;
-                row.Cells[colDestination.Name].Value = features.SelectedDestination.LocationIdentifier;
+                row.Cells[colProduct.Name].Value = feature.ProductName;
+                row.Cells[colSerial.Name].Value = feature.SerialNumber;
+                row.Cells[colVersion.Name].Value = feature.Version;
+                row.Cells[colSource.Name].Value = feature.Source.LocationIdentifier;
+                row.Cells[colDestination.Name].Value = feature.SelectedDestination.LocationIdentifier;
             }
             else
             {
