@@ -184,8 +184,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
             // The row's Tag holds the feature placed there by InsertAtIndex; rows inserted for
             // errored features have no Tag and end up here.
-            FeatureInfo feature0 = (row.Tag as FeatureInfo);
-            if (feature0 == null)
+            FeatureInfo currentFeature = (row.Tag as FeatureInfo);
+            if (currentFeature == null)
             {
                 Tracer.TraceCritical("ListFacadeFindActivations.UpdateAtIndex: expected DataGridViewRow to have Tag property to be type FeatureInfo");
                 return null;
@@ -193,7 +193,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
             // Coalesce merges the stored feature with the incoming one; a null result means
             // nothing changed and the row is left untouched.
-            FeatureInfo newFeature = feature0.Coalesce(feature);
+            FeatureInfo newFeature = currentFeature.Coalesce(feature);
 
             // Null value means there is no new feature!
             if (newFeature != null)
