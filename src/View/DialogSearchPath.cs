@@ -638,10 +638,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 {
                     // Despite a technically correct path, let's check to see if 
                     // it is redundant with an existing path.
-                    PathElement selectedClientPathElement = rowToValidate.Tag as PathElement;
                     // The returned indices are grid/list positions of entries that duplicate this
                     // one. ProcessDuplicateRows treats the first as the one to keep.
-                    List<int> foundIndicies = actionHandler.ValidateRowForDuplicates(selectedClientPathElement, workingPath);
+                    List<int> foundIndicies = actionHandler.ValidateRowForDuplicates(pathElement, workingPath);
                     ProcessDuplicateRows(foundIndicies);
                 }
             }
