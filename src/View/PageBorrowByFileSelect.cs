@@ -89,23 +89,23 @@ namespace TorvaZa.SolviTo.FTAManager.View
             BindingInfo firstBinding = bindingsForDestinations.CmByBindingEnumerator.FirstOrDefault();
 
             // Remove any activations whose host ID is the same as the host ID for which we are importing read file
-            string activationSourceHostID = "";
+            string destinationHostID = "";
             if (firstBinding != null)
             {
                 if (firstBinding.AsCodeMeter != null)
-                    activationSourceHostID = firstBinding.AsCodeMeter.HostID;
+                    destinationHostID = firstBinding.AsCodeMeter.HostID;
             }
             // A feature with no CodeMeter source compares as an empty host ID. It is dropped only
             // when the first binding also has none, for example when there are no bindings.
             foreach (FeatureInfoCm feature in activationsToBorrow)
             {
-                string p = "";
+                string sourceHostID = "";
                 if (feature.Source != null)
                 {
                     if (feature.Source.AsCodeMeter != null)
-                        p = feature.Source.AsCodeMeter.HostID;
+                        sourceHostID = feature.Source.AsCodeMeter.HostID;
                 }
-                if (!p.Equals(activationSourceHostID))  // compare host id
+                if (!sourceHostID.Equals(destinationHostID))  // compare host id
                 {
                     //
                     // Populate the drop box
