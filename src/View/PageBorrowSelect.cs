@@ -155,7 +155,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 				// next-step button. Only column 0, which is colSelect, also refreshes the row
 				// error texts.
 				NotificationCenter.PostNotification(this, "NextStepEnableUpdated");
-				if (e.ColumnIndex != 0)
+				if (e.ColumnIndex != this.colSelect.Index)
 					return;
 				
 				// Called for its side effect of setting ErrorText. The result is not used.
