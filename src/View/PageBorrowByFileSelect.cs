@@ -115,7 +115,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
 
                     rowindex = gridSelect.Rows.Add();
-                    DataGridViewRow row = (DataGridViewRow)gridSelect.Rows[rowindex];
+                    DataGridViewRow row = gridSelect.Rows[rowindex];
                     row.Tag = feature;
                     row.Cells["colProduct"].Value = feature.ProductName;
                     row.Cells["colActivation"].Value = feature.FeatureName;
@@ -355,7 +355,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 // checkbox, triggers revalidation. Any exception is discarded, including during
                 // programmatic filling.
                 NotificationCenter.PostNotification(this, "NextStepEnableUpdated");
-                if (e.ColumnIndex != 0)
+                if (e.ColumnIndex != colSelect.Index)
                     return;
 
                 ValidateSelectedRows();
