@@ -39,8 +39,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
             // This is an estimate shared by every row: now plus the borrow hours. For example, 24
             // hours at 09:00 shows the next day at 09:00. SetBorrowedFeatures later replaces it
             // with the actual end time.
-            DateTime borrowTimeInHours = DateTime.Now + new TimeSpan(actionHandler.OnGetBorrowHours(), 0, 0);
-            string borrowTimeString = String.Format("{0} {1}", borrowTimeInHours.ToShortDateString(), borrowTimeInHours.ToShortTimeString());
+            DateTime borrowEndTime = DateTime.Now + new TimeSpan(actionHandler.OnGetBorrowHours(), 0, 0);
+            string borrowTimeString = String.Format("{0} {1}", borrowEndTime.ToShortDateString(), borrowEndTime.ToShortTimeString());
 
             gridResults.Rows.Clear();
 
