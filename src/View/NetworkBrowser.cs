@@ -103,7 +103,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             // The API gets its data in the form of a pointer to a structure. We need to allocate memory 
             // space for the string buffer. The AllocHGlobal() method of the Marshal class returns an IntPtr. 
             // (AllocHGlobal = allocate global handle.)
-            IntPtr bufferHandle = System.IntPtr.Zero;
+            IntPtr pidlSelected = System.IntPtr.Zero;
 
             // Create the BROWSEINFO structure
             BROWSEINFO bi = new BROWSEINFO();
@@ -123,17 +123,17 @@ namespace TorvaZa.SolviTo.FTAManager.View
             bi.lParam = IntPtr.Zero;
             bi.iImage = 0;
 
-            IntPtr pWal = IntPtr.Zero;
+            IntPtr pidlNetwork = IntPtr.Zero;
 
             try
             {
                 // Obtain Network Neighborhood pidl
-                SHGetSpecialFolderLocation(parent.Handle, CSIDL_NETWORK, ref pWal);
+                SHGetSpecialFolderLocation(parent.Handle, CSIDL_NETWORK, ref pidlNetwork);
                 // Rooting the dialog at the Network folder limits the choices to network
                 // computers.
-                bi.pidlRoot = pWal;
+                bi.pidlRoot = pidlNetwork;
 
-                bufferHandle = SHBrowseForFolder(ref bi);
+                pidlSelected = SHBrowseForFolder(ref bi);
                 // The server name is read from the display-name buffer, not from the returned item
                 // list, which is only released.
                 return Marshal.PtrToStringAuto(bi.pszDisplayName);
@@ -145,16 +145,16 @@ namespace TorvaZa.SolviTo.FTAManager.View
             }
             finally
             {
-                if (bufferHandle != IntPtr.Zero)
+                if (pidlSelected != IntPtr.Zero)
                 {
                     // The returned item list and the Network item list come from shell allocation
                     // and are freed with FreeCoTaskMem; the name buffer came from AllocHGlobal and
                     // is freed with FreeHGlobal.
-                    Marshal.FreeCoTaskMem(bufferHandle);
+                    Marshal.FreeCoTaskMem(pidlSelected);
                 }
-                if (pWal != IntPtr.Zero)
+                if (pidlNetwork != IntPtr.Zero)
                 {
-                    Marshal.FreeCoTaskMem(pWal);
+                    Marshal.FreeCoTaskMem(pidlNetwork);
                 }
                 if (bi.pszDisplayName != IntPtr.Zero)
                 {
