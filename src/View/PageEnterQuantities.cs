@@ -251,8 +251,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
             if (string.IsNullOrEmpty(rowToValidate.ErrorText))
             {
-                string currentProductKey = (string)rowToValidate.Cells["colSerialNumber"].Value;
-                int desireQtyForThisSN = GetDesiredQuantityForThisSN(currentProductKey);
+                string currentSerialNumber = (string)rowToValidate.Cells["colSerialNumber"].Value;
+                int desireQtyForThisSN = GetDesiredQuantityForThisSN(currentSerialNumber);
                 string availableQuantityString = (string) rowToValidate.Cells["colAvailable"].Value;
                 int availableQuantity;
                 try
