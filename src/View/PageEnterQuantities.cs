@@ -376,7 +376,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
         /// matches nothing is returned unchanged, so a typed full host ID still resolves. When
         /// there are no bindings yet, the result is empty, and BindingFromRow then returns null.
         /// </summary>
-        private string GetBindingFromCellText(string bindingText)
+        private string GetHostIDFromCellText(string bindingText)
         {
             if (bindings == null) return string.Empty;
 
@@ -397,7 +397,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             var bindingText = cell.Value;
             if (bindingText == null) return null;
 
-            var hostid = GetBindingFromCellText(bindingText.ToString());
+            var hostid = GetHostIDFromCellText(bindingText.ToString());
             if (string.IsNullOrEmpty(hostid)) return null;
 
             var actReq = row.Tag as ActRequest;
@@ -428,7 +428,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
         private void OnBindingsRefreshed(object sender, NotificationEventArgs e)
         {
-            // A missing or differently typed entry gives null, which GetBindingFromCellText treats
+            // A missing or differently typed entry gives null, which GetHostIDFromCellText treats
             // as "no bindings".
             this.bindings = e["LocalBindings"] as BindingCollection;
             this.importedBindings = e["ImportedBindings"] as BindingCollection;
