@@ -832,10 +832,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
         {
             // A failed scan has no result; the drives found before are kept.
             if (e.Error != null) return;
-            var result = e.Result as List<BindingDestination>;
             // The whole list is replaced in one assignment. A reader sees either the old list or
             // the new one, never a partly built list.
-            this.allAvailableDrives = result;
+            this.allAvailableDrives = e.Result as List<BindingDestination>;
         }
 
         private IList<BindingDestination> GetDriveDestinations()
