@@ -207,8 +207,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
                     row.Cells["colBinding"].Value = bindingInfo.HostID;
                     row.Cells["colDescription"].Value = bindingInfo.Description;
                     row.Cells["colName"].Value = bindingInfo.Name;
-                    DataGridViewCheckBoxCell checkBoxColumn = row.Cells["colSelected"] as DataGridViewCheckBoxCell;
-                    if (checkBoxColumn != null)
+                    DataGridViewCheckBoxCell checkBoxCell = row.Cells["colSelected"] as DataGridViewCheckBoxCell;
+                    if (checkBoxCell != null)
                     {
                         // On the first fill only, CodeMeter bindings are pre-checked. Later
                         // refreshes restore saved choices, and host IDs not seen before start
@@ -217,22 +217,22 @@ namespace TorvaZa.SolviTo.FTAManager.View
                         {
                             if (bindingInfo.BindingType == BindingTypeCode.CodeMeter)
                             {
-                                checkBoxColumn.Value = true;
+                                checkBoxCell.Value = true;
                             }
                             else
                             {
-                                checkBoxColumn.Value = false;
+                                checkBoxCell.Value = false;
                             }
                         }
                         else
                         {
                             if (bindingSelections.ContainsKey(bindingInfo.HostID))
                             {
-                                checkBoxColumn.Value = bindingSelections[bindingInfo.HostID];
+                                checkBoxCell.Value = bindingSelections[bindingInfo.HostID];
                             }
                             else
                             {
-                                checkBoxColumn.Value = false;
+                                checkBoxCell.Value = false;
                             }
                         }
                     }
