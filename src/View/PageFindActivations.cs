@@ -220,7 +220,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             if (renewals.Count != 0)
             {
                 List<RefreshInfo> refreshList = new List<RefreshInfo>();
-                string express = Strings.AutoRenewNotificationPrompt + "\n";
+                string message = Strings.AutoRenewNotificationPrompt + "\n";
                 int renewalCount = 0;
                 foreach (string[] renewal in renewals)
                 {
@@ -231,11 +231,11 @@ namespace TorvaZa.SolviTo.FTAManager.View
                     {
                         // Each renewal is read as an array holding at least two entries; index 1
                         // is shown before index 0 on the line.
-                        express += "    " + renewal[1] + "\t" + renewal[0] + "\n";
+                        message += "    " + renewal[1] + "\t" + renewal[0] + "\n";
                     }
                     else if (renewalCount == maxActivationAcknowledged)
                     {
-                        express += string.Format(Strings.AutoRenewNotificationMoreRenewals, (renewals.Count - maxActivationAcknowledged));
+                        message += string.Format(Strings.AutoRenewNotificationMoreRenewals, (renewals.Count - maxActivationAcknowledged));
                     }
                     ++renewalCount;
                     RehostFnp rf = new RehostFnp(renewal[0], "", renewal[1], 0, 0, null, null, null, 0u, "0", 0u, null, null, true);
@@ -244,7 +244,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 }
                 // The acknowledgements and the deletion only run after the user closes this box,
                 // so they are not cleared before they have been shown.
-                MessageBox.Show(express);
+                MessageBox.Show(message);
                 foreach (RefreshInfo ri in refreshList)
                     ri.AcknowledgeRenewal();
 
