@@ -66,8 +66,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
 		{
 			// The preference decides whether to run as server. This button never asks for a
 			// CodeMeter restart.
-			bool restartServer = Singleton<AppPreference>.SharedInstance.RunCMNetworkServer;
-			RefreshServer(restartServer, false);
+			bool runAsServer = Singleton<AppPreference>.SharedInstance.RunCMNetworkServer;
+			RefreshServer(runAsServer, false);
 		}
 
 		#endregion
