@@ -88,8 +88,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             foreach ( var group in sortedCollection )
             {
                 var representativeAct = group.FirstOrDefault();
-                var rehostToPopulate = representativeAct.RehostInfo;
-                var rehostInfo = rehostToPopulate;
+                var rehostInfo = representativeAct.RehostInfo;
                 
                 if ( rehostInfo.IsImported )
                     bGroupHasImported = true;
