@@ -70,7 +70,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             this.gridSelect.Rows.Clear();
             // The flag starts true and is cleared by the first row that passes ValidateRow, so it
             // ends true when no row is refreshable, including when the list is empty.
-            var bHasSomethingToRefresh = true;
+            var bHasNothingToRefresh = true;
             var bListHasImported = false;
             var bGroupHasImported = false;
 
@@ -184,12 +184,12 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 // If no error, keep at least one selectable...
                 if ( this.ValidateRow( row ) )
                 {
-                    bHasSomethingToRefresh = false;
+                    bHasNothingToRefresh = false;
                 }
             }
 
             // If nothing to refresh
-            if ( bHasSomethingToRefresh )
+            if ( bHasNothingToRefresh )
             {
                 if ( bListHasImported )
                 {
