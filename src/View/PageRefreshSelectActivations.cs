@@ -245,8 +245,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 // At least one row is selected (without errors)...
                 foreach ( DataGridViewRow row in this.gridSelect.Rows )
                 {
-                    var tmp = row.Cells["colSelect"].Value as bool?;
-                    if ( tmp == true && String.IsNullOrEmpty( row.ErrorText ) ) return true;
+                    var selected = row.Cells["colSelect"].Value as bool?;
+                    if ( selected == true && String.IsNullOrEmpty( row.ErrorText ) ) return true;
                 }
 
                 return false;
