@@ -439,14 +439,14 @@ namespace TorvaZa.SolviTo.FTAManager.View
             // Reapply selection
             foreach ( DataGridViewRow row in this.gridSelect.Rows )
             {
-                if ( row.Tag is List<RefreshInfo> refreshInfo1 )
+                if ( row.Tag is List<RefreshInfo> refreshInfo )
                 {
                     foreach ( var r in previouslySelectedRefreshList )
                     {
                         // Rows are matched by reference to the first entry of the group stored in
                         // the Tag, so a row is reselected only if the rebuilt grouping puts that
                         // same object first.
-                        if ( refreshInfo1.FirstOrDefault() == r )
+                        if ( refreshInfo.FirstOrDefault() == r )
                         {
                             row.Cells["colSelect"].Value = true;
                             break;
