@@ -553,12 +553,12 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 return;
 
             // A null result leaves the grid untouched.
-            RehostData dummyData = actionHandler.OnImportRehostData(this, ofd.FileName);
-            if (dummyData == null)
+            RehostData importedData = actionHandler.OnImportRehostData(this, ofd.FileName);
+            if (importedData == null)
                 return;
 
-            IEnumerable<RehostInfo> previousRehost = dummyData.RehostItems;
-            IEnumerable<RehostReceipt> receiptItems = dummyData.BuildRehostReceiptsFromData();
+            IEnumerable<RehostInfo> previousRehost = importedData.RehostItems;
+            IEnumerable<RehostReceipt> receiptItems = importedData.BuildRehostReceiptsFromData();
 
             // Detached during the rebuild and reselection for the same reason as in
             // PageDidBecomeActive.
