@@ -565,14 +565,14 @@ namespace TorvaZa.SolviTo.FTAManager.View
             gridSelect.CellValueChanged -= gridSelect_CellValueChanged;
 
             // combine two pieces together so we can refresh the grid and just reselect the previous items.
-            RehostList combinedLists = new RehostList();
-            RehostList selectedLists = new RehostList();
+            RehostList combinedList = new RehostList();
+            RehostList selectedList = new RehostList();
             foreach (DataGridViewRow row in gridSelect.Rows)
             {
                 var rows = row.Tag as List<RehostInfo>;
                 if (rows != null)
                 {
-                    combinedLists.Add(rows);
+                    combinedList.Add(rows);
                     if ((bool?)row.Cells["colSelectForRehost"].Value == true)
                     {
                         var quantity = GetQuantityValueFromCell(row.Cells["colQuantityToRehost"]);
@@ -583,15 +583,15 @@ namespace TorvaZa.SolviTo.FTAManager.View
                             rows.FirstOrDefault().PartialQuantity = (int)quantity;
                         }
 
-                        selectedLists.Add(rows);
+                        selectedList.Add(rows);
                     }
                 }
             }
 
             foreach (RehostInfo rehostInfo in previousRehost)
-                combinedLists.Add(rehostInfo);
+                combinedList.Add(rehostInfo);
 
-            PopulateGrid(combinedLists);
+            PopulateGrid(combinedList);
             AppendGridWithReceipts(receiptItems);
 
             NotificationCenter.PostNotification(this, "NextStepEnableUpdated");
@@ -602,7 +602,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 var rows = row.Tag as List<RehostInfo>;
                 if (rows != null)
                 {
-                    foreach (RehostInfo alreadySelected in selectedLists)
+                    foreach (RehostInfo alreadySelected in selectedList)
                     {
                         // A rebuilt row is matched to a saved selection by its first item.
                         if (rows.FirstOrDefault() == alreadySelected)
