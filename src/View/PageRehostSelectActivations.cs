@@ -382,8 +382,8 @@ namespace TorvaZa.SolviTo.FTAManager.View
 			
 			foreach (DataGridViewRow row in selectedRows)
             {
-                var rows = row.Tag as List<RehostInfo>;
-                if (rows != null)
+                var items = row.Tag as List<RehostInfo>;
+                if (items != null)
                 {
                     // determine the amount to be rehosted from the grid "dropdown"
                     var quantityToRehost = GetQuantityValueFromCell(row.Cells["colQuantityToRehost"]);
@@ -396,7 +396,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
 		                // requested quantity. That item gets the remainder as its partial, and the
 		                // loop stops. Example: a request of 5 over items with Quantity 3, 4, 2
 		                // gives partials 3 and 2, and the third item is not added.
-		                foreach (RehostInfo rehostItem in rows)
+		                foreach (RehostInfo rehostItem in items)
 						{
 							 if ((remainingCountToApplyPartial + rehostItem.Quantity) <= (int)quantityToRehost)
 							 {
@@ -431,9 +431,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
 
             foreach (DataGridViewRow row in selectedRows)
             {
-                var rows = row.Tag as List<RehostReceipt>;
-                if (rows != null)
-                    selectedItems.AddRange(rows);
+                var items = row.Tag as List<RehostReceipt>;
+                if (items != null)
+                    selectedItems.AddRange(items);
             }
 
             return selectedItems;
@@ -569,10 +569,10 @@ namespace TorvaZa.SolviTo.FTAManager.View
             RehostList selectedList = new RehostList();
             foreach (DataGridViewRow row in gridSelect.Rows)
             {
-                var rows = row.Tag as List<RehostInfo>;
-                if (rows != null)
+                var items = row.Tag as List<RehostInfo>;
+                if (items != null)
                 {
-                    combinedList.Add(rows);
+                    combinedList.Add(items);
                     if ((bool?)row.Cells["colSelectForRehost"].Value == true)
                     {
                         var quantity = GetQuantityValueFromCell(row.Cells["colQuantityToRehost"]);
@@ -580,10 +580,10 @@ namespace TorvaZa.SolviTo.FTAManager.View
                         {
                             // The chosen quantity is parked on the group's first item so it can be
                             // restored after the rebuild.
-                            rows.FirstOrDefault().PartialQuantity = (int)quantity;
+                            items.FirstOrDefault().PartialQuantity = (int)quantity;
                         }
 
-                        selectedList.Add(rows);
+                        selectedList.Add(items);
                     }
                 }
             }
@@ -599,13 +599,13 @@ namespace TorvaZa.SolviTo.FTAManager.View
             // now we need to go back through and select the previously selected items.
             foreach (DataGridViewRow row in gridSelect.Rows)
             {
-                var rows = row.Tag as List<RehostInfo>;
-                if (rows != null)
+                var items = row.Tag as List<RehostInfo>;
+                if (items != null)
                 {
                     foreach (RehostInfo alreadySelected in selectedList)
                     {
                         // A rebuilt row is matched to a saved selection by its first item.
-                        if (rows.FirstOrDefault() == alreadySelected)
+                        if (items.FirstOrDefault() == alreadySelected)
                         {
                             // If this text is not in the combo's list, the grid raises DataError,
                             // which is ignored.
