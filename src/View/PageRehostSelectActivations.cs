@@ -210,21 +210,21 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 row.Cells["colProductVersionForRehost"].Value = info.ProductVersion;
 
                 // Each zero-quantity item counts as one. Example: quantities 3 and 0 with partial
-                // quantities 1 and 0 give availableSum 3 + 1 = 4 and availableSum3 1 + 1 = 2.
+                // quantities 1 and 0 give availableSum 3 + 1 = 4 and partialSum 1 + 1 = 2.
                 var availableSum = group.Where(r => r.HostID == info.HostID).Sum(r => r.Quantity);    
-                var availableSum3 = group.Where(r => r.HostID == info.HostID).Sum(r => r.PartialQuantity);
+                var partialSum = group.Where(r => r.HostID == info.HostID).Sum(r => r.PartialQuantity);
                 var availableSumPartial = group.Where(r => r.HostID == info.HostID && r.Quantity == 0).Count();
                 availableSum += availableSumPartial;
-                availableSum3 += availableSumPartial;
+                partialSum += availableSumPartial;
 
                 if (availableSum > 0 && info.IsLocal)
                     row.Cells["colAvailableForRehost"].Value = new IntString(availableSum);
                 else
                     row.Cells["colAvailableForRehost"].Value = new IntString(Strings.NotApplicableAbbr);
                 
-                // Locked rows (imported or expired) offer availableSum3; changeable rows ignore it
+                // Locked rows (imported or expired) offer partialSum; changeable rows ignore it
                 // and use the available cell.
-                SetQuantityToRehostComboBox(row, info.IsImported || info.IsExpired(), availableSum3);
+                SetQuantityToRehostComboBox(row, info.IsImported || info.IsExpired(), partialSum);
 
                 if (info.Expiration != null)
                 {
