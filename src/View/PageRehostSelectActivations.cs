@@ -138,8 +138,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
                 if (rehostReceipt.Expiration != null)
                 {
                     var expDateValue = (DateTime)rehostReceipt.Expiration;
-                    string dateResult = expDateValue.ToShortDateString();
-                    row.Cells["colExpiresForRehost"].Value = dateResult;
+                    row.Cells["colExpiresForRehost"].Value = expDateValue.ToShortDateString();
                 }
 
                 CustomDataGrid.SetRowState(row, CustomDataGrid.RowState.Deemphasized);
