@@ -197,19 +197,19 @@ namespace TorvaZa.SolviTo.FTAManager.View
         /// </summary>
         private string GetDestinationDisplay(FeatureInfo feature)
         {
-            string d = "";
+            string destination = "";
             if (feature.UnderlyingTechnology == FeatureInfo.Technology.Cm)
             {
                 if (feature is FeatureInfoCm featureCm && featureCm.Source != null)
                 {
-                    d = featureCm.Source.LocationIdentifier;
+                    destination = featureCm.Source.LocationIdentifier;
                 }
             }
             else
             {
-                d = Strings.NotApplicableAbbr;
+                destination = Strings.NotApplicableAbbr;
             }
-            return d;
+            return destination;
         }
 
         /// <summary>
