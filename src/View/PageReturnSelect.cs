@@ -60,9 +60,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
                     return false;
                 }
 
-                foreach (DataGridViewRow onRow in this.gridSelect.Rows)
+                foreach (DataGridViewRow row in this.gridSelect.Rows)
                 {
-                    bool? value = onRow.Cells["colSelect"].Value as bool?;
+                    bool? value = row.Cells["colSelect"].Value as bool?;
                     if (value == true)
                     {
                         return true;
