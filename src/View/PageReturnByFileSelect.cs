@@ -92,9 +92,9 @@ namespace TorvaZa.SolviTo.FTAManager.View
                     // it is null the return-date cell stays empty.
                     if (featureCm.BorrowEndTime != null)
                     {
-                        DateTime utc = (DateTime)feature.BorrowEndTime;
-                        utc = utc.ToLocalTime();
-                        row.Cells[colReturnDate.Name].Value = string.Format("{0} {1}", utc.ToShortDateString(), utc.ToShortTimeString());
+                        DateTime borrowEnd = (DateTime)feature.BorrowEndTime;
+                        borrowEnd = borrowEnd.ToLocalTime();
+                        row.Cells[colReturnDate.Name].Value = string.Format("{0} {1}", borrowEnd.ToShortDateString(), borrowEnd.ToShortTimeString());
                     }
 
                     row.Tag = feature;
