@@ -23,7 +23,7 @@ namespace TorvaZa.SolviTo.FTAManager.View
             brFillSplitter.Dispose();
 
             // draw dots only if the splitter is large enough
-            if (this.SplitterRectangle.Height < 4)
+            if (this.SplitterRectangle.Height < dotHeight)
                 return;
 
             // draw dotted grip
